@@ -1,0 +1,7 @@
+namespace TimeManagerEngine
+{
+  public class TutorialImplementation03New
+    : TutorialImplementation
+  {
+  }
+}

@@ -1,0 +1,24 @@
+namespace TimeManagerEngine
+{
+  public class TutorialImplementation09 : TutorialImplementation
+  {
+    private int resourcesPicked = 0;
+    public void OnActionQueueButton_Clicked(tk2dUIItem btn)
+    {
+      this.ObjButton_Clicked(btn);
+
+      this.resourcesPicked++;
+
+      if (this.resourcesPicked == 3)
+      {
+        this.Next();
+      }
+    }
+
+    public void OnActionDequeuButton_Clicked(tk2dUIItem btn)
+    {
+      this.ObjButton_Clicked(btn);
+      this.Next();
+    }
+  }
+}

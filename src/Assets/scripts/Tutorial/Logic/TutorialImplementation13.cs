@@ -1,0 +1,87 @@
+namespace TimeManagerEngine
+{
+  using System.Collections;
+  using UnityEngine;
+
+  public class TutorialImplementation13 : TutorialImplementation
+  {
+    private bool gremlinWasCreatedHandlerCalled = false;
+    [SerializeField]
+    Transform arrow;
+
+    [SerializeField]
+    Transform tip;
+
+    private void WaitChest()
+    {
+      HideCurrent();
+      this.gremlinWasCreatedHandlerCalled = false;
+
+      EnemyManager.I.chestCreated_event += this.GremlinWasCreated_handler;
+      EnemyManager.I.chestDestoyed += this.Next;
+    }
+
+    void OnDisable()
+    {
+      if (!this.gremlinWasCreatedHandlerCalled && EnemyManager.Inited)
+      {
+        EnemyManager.I.chestCreated_event -= this.GremlinWasCreated_handler;
+      }
+      if (EnemyManager.Inited)
+      {
+        EnemyManager.I.chestDestoyed -= this.Next;
+      }
+    }
+
+    public override void Launch()
+    {
+      if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentMode == (int)AppModes.free)
+      {
+        curTutorialIndex = 0;
+        WaitChest();
+      }
+      else
+      {
+        curTutorialIndex = -1;
+        base.Launch();
+      }
+    }
+
+    protected override void HideCurrent()
+    {
+      base.HideCurrent();
+
+      GameGUIManager.I.UIBlockerSetActive(false);
+    }
+
+    private void GremlinWasCreated_handler(Chest chest)
+    {
+      this.gremlinWasCreatedHandlerCalled = true;
+
+      GameGUIManager.I.UIBlockerSetActive(true);
+
+      EnemyManager.I.chestCreated_event -= this.GremlinWasCreated_handler;
+
+      this.arrow.gameObject.SetActive(true);
+      tip.gameObject.SetActive(true);
+
+      arrow.parent = chest.transform;
+      arrow.localPosition = new Vector3(0, 200f, 90f);
+
+      this.StartCoroutine(this.Waiter());
+    }
+
+    private IEnumerator Waiter()
+    {
+      yield return new WaitForSeconds(2f);
+      Next();
+    }
+
+    void OnTip_clicked(tk2dUIItem btn)
+    {
+      arrow.parent = tip.transform;
+      this.ObjButton_Clicked(btn);
+      Next();
+    }
+  }
+}

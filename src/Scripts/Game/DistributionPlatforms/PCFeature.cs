@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Управление для компьютерных платформ.
+/// </summary>
+public class PCFeature : MonoBehaviour
+{
+    private void Awake()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using TimeManagerEngine;
+
+public class DeleteDataPanel : wqWindowCustomClip
+{
+    public void OnButtonCancel_Clicked()
+    {
+        wqSingleWindowManager.Instance.wndManager.ChangeWndTo("TermsOfUsePanel");
+    }
+}

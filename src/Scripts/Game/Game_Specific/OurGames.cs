@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Класс, работающий с переходом по нашим играм.
+/// </summary>
+public class OurGames : MonoBehaviour
+{
+    [SerializeField] private string _urlAndroid;
+    [SerializeField] private string _urlIOS;
+    [SerializeField] private string _urlMacStore;
+    [SerializeField] private string _urlAmazon;
+
+    private void Start()
+    {
+        gameObject.SetActive(false);
+    }
+
+    public void OpenOurGames()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using TimeManagerEngine;
+using UnityEngine;
+
+/// <summary>
+/// Класс сундука производства.
+/// </summary>
+public class Chest : ProductionBuilding
+{
+
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+	[RequireComponent(typeof(tk2dSprite))]
+	public class GameIconView : MonoBehaviour
+	{
+
+		public tk2dSprite iconSprite;
+		public tk2dSpriteCollectionData iconsAtlas;
+
+		public void SetIcon(ResourceType type)
+		{
+			// hide image if removed or obtained
+			if (type >= ResourceType.Count || type < 0)
+			{
+				iconSprite.GetComponent<Renderer>().enabled = false;
+				return;
+			}
+			else
+			{
+				if (!iconSprite.GetComponent<Renderer>().enabled)
+					iconSprite.GetComponent<Renderer>().enabled = true;
+			}
+			switch (type)
+			{
+				case ResourceType.Res_Food:
+					iconSprite.SetSprite(iconsAtlas, "resurses_food_1");
+					break;
+				case ResourceType.Res_Wood:
+					iconSprite.SetSprite(iconsAtlas, "resurses_wood_1");
+					break;
+				case ResourceType.Res_Stone:
+					iconSprite.SetSprite(iconsAtlas, "resurses_stone_1");
+					break;
+				case ResourceType.Res_Gem:
+					iconSprite.SetSprite(iconsAtlas, "resurses_cristall_1");
+					break;
+				case ResourceType.Res_Map:
+					iconSprite.SetSprite(iconsAtlas, "resurses_map_1");
+					break;
+				case ResourceType.Res_Worker:
+					iconSprite.SetSprite(iconsAtlas, "ico_head_builder");
+					break;
+				case ResourceType.Res_Fireman:
+					iconSprite.SetSprite(iconsAtlas, "ico_head_firefighter");
+					break;
+				case ResourceType.Res_Wizard:
+					iconSprite.SetSprite(iconsAtlas, "ico_head_mage");
+					break;
+				case ResourceType.Res_Humorist:
+					iconSprite.SetSprite(iconsAtlas, "ico_head_humorist");
+					break;
+				case ResourceType.Res_Claire:
+					iconSprite.SetSprite(iconsAtlas, "ico_head_clare");
+					break;
+				default:
+					break;
+			}
+		}
+
+		public void SetIcon(string name)
+		{
+			iconSprite.GetComponent<Renderer>().enabled = true;
+			iconSprite.SetSprite(iconsAtlas, name);
+		}
+	}
+}

@@ -1,0 +1,80 @@
+namespace TimeManagerEngine
+{
+    public class Farm : BaseBuilding
+    {
+        public FarmType farmType;
+        public bool isDestroyed;
+
+        public float timeSinceLastProduct;
+        public float timeBetweenProduct;
+        public bool productionCompleted;
+
+        private float effTimeOff = 0.5f;
+        private bool isEffectPlaying;
+
+        public override void Init(ObjectType objType)
+        {
+            farmType = (FarmType) ((int) objType - 43);
+            isDestroyed = additionalInfo_1 == 1;
+            productionCompleted = false;
+
+            base.Init(objType);
+
+            if (!isDestroyed)
+            {
+                InitFarm();
+                return;
+            }
+
+            spriteObject.SetSprite(objectsAtlas, "farm_destroyed");
+        }
+
+        public void InitFarm()
+        {
+            timeBetweenProduct = ObjectsDataManager.I.GetProductionTime(ObjectType);
+            timeSinceLastProduct = 0;
+            productionCompleted = false;
+            
+            spriteObject.SetSprite(objectsAtlas, "farm_norn");
+        }
+
+        protected override void Update()
+        {
+            base.Update();
+
+            if (isDestroyed || productionCompleted) return;
+
+            timeSinceLastProduct += AppTimer.I.gameDTime;
+
+            if (timeSinceLastProduct >= timeBetweenProduct)
+            {
+                productionCompleted = true;
+
+                spriteObject.SetSprite(objectsAtlas, GetSpriteName(ObjectType,additionalInfo_1, additionalInfo_2));
+            }
+
+            if (!productionCompleted && !isEffectPlaying && timeSinceLastProduct >= timeBetweenProduct - effTimeOff)
+            {
+                isEffectPlaying = true;
+                
+                effectPos = this.transform.position + new UnityEngine.Vector3(0,0,-100);
+                effectPos.z -= 20;
+                
+                effect = EffectManager.I.CreateEffect(EffectType.kEffect_FarmGrow, effectPos, null);
+
+                effect.OnFinishEffect += HandleOnFinishEffect;
+            }
+        }
+        
+        private void HandleOnFinishEffect()
+        {
+            isEffectPlaying = false;;
+        }
+
+        public virtual void Restore()
+        {
+            isDestroyed = false;
+            InitFarm();
+        }
+    }
+}

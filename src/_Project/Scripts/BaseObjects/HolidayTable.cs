@@ -1,0 +1,28 @@
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+namespace TimeManagerEngine
+{
+    public class HolidayTable : BaseBuilding
+    {
+        #region Fields
+        [HideInInspector] public bool isRestore = false;
+        #endregion
+
+        public override void Init(ObjectType objType)
+        {
+            base.Init(objType);
+
+            spriteObject.ForceCreateCollider();
+        }
+
+        public void Restore()
+        {
+            spriteObject.SetSprite(objectsAtlas, "holiday_table_" + Random.Range(1, 3) + "_on");
+
+            spriteObject.ForceCreateCollider();
+
+            isRestore = true;
+        }
+    }
+}
