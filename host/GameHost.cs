@@ -1,0 +1,136 @@
+// The host's commands: click, hover, unhover, type, slide, toggle, key, wait, screen, quit. Each command but wait
+// is followed by one frame, so what it sets off takes effect as it would in the running game.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+namespace Host
+{
+    public class GameHost
+    {
+        /// <summary>The time the host runs after it has made the first scene, before it takes commands.</summary>
+        public const float StartSeconds = 1f;
+
+        public bool Ended { get { return EngineLoop.QuitRequested; } }
+
+        /// <summary>A new run of the program: everything made anew, the main menu loaded and run for a moment.</summary>
+        public static GameHost Start()
+        {
+            EngineLoop.Reset();
+            Scenes.Register();
+            EngineLoop.Build(Globals.Make);
+            EngineLoop.LoadScene("MainMenu");
+            var host = new GameHost();
+            EngineLoop.Run(StartSeconds);
+            return host;
+        }
+
+        public void Execute(string line)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return;
+            string command = words[0];
+            string rest = words.Length > 1 ? words[1].Trim() : "";
+            switch (command)
+            {
+                case "quit":
+                    EngineLoop.QuitRequested = true;
+                    return;
+                case "wait":
+                    EngineLoop.Run(float.Parse(rest, CultureInfo.InvariantCulture));
+                    return;
+                case "screen":
+                    Console.Write(Screen());
+                    return;
+                case "click":
+                    Item(rest)?.SimulateClick();
+                    break;
+                case "hover":
+                    Item(rest)?.HoverOver();
+                    break;
+                case "unhover":
+                    Item(rest)?.HoverOut();
+                    break;
+                case "type":
+                {
+                    string[] parts = rest.Split(new[] { ' ' }, 2);
+                    tk2dUITextInput input = Component<tk2dUITextInput>(parts[0]);
+                    if (input != null) input.Text = parts.Length > 1 ? parts[1] : "";
+                    break;
+                }
+                case "slide":
+                {
+                    string[] parts = rest.Split(' ');
+                    tk2dUIScrollbar bar = Component<tk2dUIScrollbar>(parts[0]);
+                    if (bar != null) bar.Value = float.Parse(parts[1], CultureInfo.InvariantCulture);
+                    break;
+                }
+                case "toggle":
+                {
+                    tk2dUIToggleButton toggle = Component<tk2dUIToggleButton>(rest);
+                    if (toggle != null) toggle.IsOn = !toggle.IsOn;
+                    break;
+                }
+                case "key":
+                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
+                    break;
+                default:
+                    Console.WriteLine("unknown command: " + command);
+                    return;
+            }
+            EngineLoop.Frame();
+        }
+
+        private static tk2dUIItem Item(string path) { return Component<tk2dUIItem>(path); }
+
+        private static T Component<T>(string path) where T : Component
+        {
+            GameObject go = Find(path);
+            if (go == null) return null;
+            T c = go.GetComponent<T>();
+            if (c == null) Console.WriteLine(path + " has no " + typeof(T).Name);
+            return c;
+        }
+
+        /// <summary>The active object at that hierarchy path, or whose path ends in it when only one does.</summary>
+        public static GameObject Find(string path)
+        {
+            var active = EngineLoop.AllObjects.Where(o => o.activeInHierarchy).ToArray();
+            GameObject exact = active.FirstOrDefault(o => o.transform.Path == path);
+            if (exact != null) return exact;
+            var ending = active.Where(o => o.transform.Path.EndsWith("/" + path)).ToArray();
+            if (ending.Length == 1) return ending[0];
+            Console.WriteLine(ending.Length == 0 ? "no active object " + path : path + " is not unique");
+            return null;
+        }
+
+        /// <summary>The scene's name, then each active object that shows something: its path and its text or sprite.</summary>
+        public static string Screen()
+        {
+            var sb = new StringBuilder();
+            sb.AppendLine("scene " + Application.loadedLevelName);
+            foreach (GameObject go in EngineLoop.AllObjects)
+            {
+                if (!go.activeInHierarchy) continue;
+                Renderer renderer = go.GetComponent<Renderer>();
+                if (renderer != null && !renderer.enabled) continue;
+                string shown = Shown(go);
+                if (shown != null) sb.AppendLine(go.transform.Path + ": " + shown);
+            }
+            return sb.ToString();
+        }
+
+        private static string Shown(GameObject go)
+        {
+            tk2dTextMesh mesh = go.GetComponent<tk2dTextMesh>();
+            if (mesh != null) return "\"" + mesh.text + "\"";
+            UnityEngine.UI.Text text = go.GetComponent<UnityEngine.UI.Text>();
+            if (text != null) return "\"" + text.text + "\"";
+            tk2dBaseSprite sprite = go.GetComponent<tk2dBaseSprite>();
+            if (sprite != null && sprite.CurrentSprite != null) return "[" + sprite.CurrentSprite.name + "]";
+            return null;
+        }
+    }
+}

@@ -1,0 +1,47 @@
+// A run of the program for a test: its own data folder, the host started as `dotnet run --project host` starts
+// it, commands given as a player types them, and what the run printed.
+using System;
+using System.IO;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    public sealed class Run : IDisposable
+    {
+        private readonly StringWriter output = new StringWriter();
+        private readonly TextWriter console = Console.Out;
+        public readonly string DataFolder;
+        public readonly GameHost Host;
+
+        /// <summary>Starts the program; a data folder of an earlier run makes this a new start of the same install.</summary>
+        public Run(string dataFolder = null)
+        {
+            DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N"));
+            Application.persistentDataPath = DataFolder;
+            Console.SetOut(output);
+            Host = GameHost.Start();
+        }
+
+        /// <summary>Runs the commands and returns what they printed.</summary>
+        public string Do(params string[] commands)
+        {
+            int start = output.GetStringBuilder().Length;
+            foreach (string c in commands) Host.Execute(c);
+            return output.ToString().Substring(start);
+        }
+
+        public string Screen { get { return GameHost.Screen(); } }
+
+        public string Output { get { return output.ToString(); } }
+
+        public void Dispose()
+        {
+            Console.SetOut(console);
+            Assert.Empty(EngineLoop.Errors);
+        }
+    }
+}
