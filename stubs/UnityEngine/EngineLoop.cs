@@ -136,6 +136,7 @@ namespace UnityEngine
                 foreach (Component c in go.components.ToArray())
                     if (c is MonoBehaviour mb && mb.started && mb.enabled && mb && go.activeInHierarchy)
                         Call(mb, "Update");
+            Physics.Tick();
             operations.RemoveAll(op => op.Step());
             Coroutines.Tick(false);
             Coroutines.Tick(true);
@@ -172,6 +173,7 @@ namespace UnityEngine
             LoadedScene = "";
             QuitRequested = false;
             Errors.Clear();
+            Input.Reset();
             Time.Restart();
         }
 

@@ -35,5 +35,8 @@ namespace UnityEngine
         }
 
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+
+        /// <summary>Forgets the presses: for EngineLoop.Reset, as frames are counted again from 0.</summary>
+        internal static void Reset() { downFrames.Clear(); }
     }
 }

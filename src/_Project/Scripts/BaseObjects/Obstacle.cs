@@ -1,6 +1,5 @@
 using System.Collections;
 using DG.Tweening;
-using TimeManagerEngine.Views.Slingshot;
 using UnityEngine;
 
 namespace TimeManagerEngine

@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
+using TimeManagerEngine;
 using UnityEngine;
 
 /// <summary>
 /// The players' profiles with their progress, and the game's settings; kept in a file in the data folder.
 /// </summary>
-public class Player : wqGlobalSingletonBehaviour<Player>
+public partial class Player : wqGlobalSingletonBehaviour<Player>
 {
 	public const int LEVELS_COUNT = 60;
 
@@ -22,6 +23,9 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 		public bool tutorialEnabled = true;
 		public int[] levelStars = NewArray(LEVELS_COUNT, -1);
 		public int[] comicsShowed = new int[7];
+		public int[] achievements = new int[Enum.GetValues(typeof(AchievementType)).Length];
+		public int[] trophies = new int[(int)TrophyType.Max];
+		public List<AchievementCounted> countedAchievements = new List<AchievementCounted>();
 	}
 
 	private class SaveData
@@ -42,11 +46,18 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 	private Profile profile;
 
 	public event Action<string> event_selectedIdChanged;
+	public event Action<ResourcesAmount> event_resourcesAmountChanged;
 	public event Action event_music_volume_changed;
 	public event Action event_tutorial_enabled_changed;
 
 	public string NextScene = "";
 	public string LastScene = "";
+
+	/// <summary>
+	/// The stars the level being played would earn now.
+	/// </summary>
+	public int currStarsAmount;
+
 
 	private static int[] NewArray(int length, int value)
 	{
@@ -180,6 +191,41 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 			if (event_tutorial_enabled_changed != null)
 				event_tutorial_enabled_changed();
 		}
+	}
+
+	public int[] achievements
+	{
+		get { return Current.achievements; }
+	}
+
+	public int[] trophies
+	{
+		get { return Current.trophies; }
+	}
+
+	public List<AchievementCounted> CountedAchievements
+	{
+		get { return Current.countedAchievements; }
+	}
+
+	/// <summary>
+	/// Counts one more step towards a counted achievement; it is taken once its goal is reached.
+	/// </summary>
+	public void CountAchievement(AchievementType type)
+	{
+		AchievementCounted counted = CountedAchievements.Find(a => a.AchievementType == type);
+		if (counted == null)
+		{
+			counted = new AchievementCounted { AchievementType = type };
+			CountedAchievements.Add(counted);
+		}
+		counted.Count++;
+		counted.Taked = counted.Count >= AchievementCounted.Goal(type);
+	}
+
+	public void SaveLevelData()
+	{
+		Save();
 	}
 
 	#endregion

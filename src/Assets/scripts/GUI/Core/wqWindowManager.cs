@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Shows and hides the windows under it, found by name. A window shown into the container stays there until it
-/// is hidden; ChangeWndTo hides the container's windows before it shows the next one.
+/// is hidden; ChangeWndTo hides the windows shown before it shows the next one.
 /// </summary>
 public class wqWindowManager : MonoBehaviour
 {
@@ -46,7 +46,7 @@ public class wqWindowManager : MonoBehaviour
 
 	public void ChangeWndTo(string wndName, bool animated = true, bool immediately = false, bool toContainer = true)
 	{
-		foreach (wqWindowCustomClip wnd in container.ToArray())
+		foreach (wqWindowCustomClip wnd in GetComponentsInChildren<wqWindowCustomClip>())
 			HideWnd(wnd, animated, immediately);
 		ShowWnd(wndName, animated, immediately, toContainer);
 	}

@@ -1,0 +1,20 @@
+namespace TimeManagerEngine
+{
+	/// <summary>
+	/// An achievement earned by doing something a number of times, over all levels.
+	/// </summary>
+	public class AchievementCounted
+	{
+		public AchievementType AchievementType;
+		public int Count;
+		public bool Taked;
+
+		/// <summary>
+		/// How many times it takes.
+		/// </summary>
+		public static int Goal(AchievementType type)
+		{
+			return type == AchievementType.Architect ? 3 : 5;
+		}
+	}
+}

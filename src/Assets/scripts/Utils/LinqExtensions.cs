@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+
+namespace TimeManagerEngine
+{
+	// Extensions over sequences for the game's code. Being in the namespace TimeManagerEngine, they are found
+	// before System.Linq's by the code in this namespace, so the files that import System.Linq stay unambiguous.
+	public static class LinqExtensions
+	{
+		// Calls the action for each element.
+		public static void Do<T>(this IEnumerable<T> source, Action<T> action)
+		{
+			foreach (T item in source)
+			{
+				action(item);
+			}
+		}
+
+		// Sorts by a "comes before" test: aBeforeB(a, b) is true when a goes before b. Equal elements keep their order.
+		public static IEnumerable<T> SortBy<T>(this IEnumerable<T> source, Func<T, T, bool> aBeforeB, bool descending = false)
+		{
+			List<T> list = new List<T>(source);
+			// insertion sort: stable, and needs no more than the "before" test
+			for (int i = 1; i < list.Count; i++)
+			{
+				T item = list[i];
+				int j = i - 1;
+				while (j >= 0 && (descending ? aBeforeB(list[j], item) : aBeforeB(item, list[j])))
+				{
+					list[j + 1] = list[j];
+					j--;
+				}
+				list[j + 1] = item;
+			}
+			return list;
+		}
+
+		public static IEnumerable<T> Where<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+		{
+			foreach (T item in source)
+			{
+				if (predicate(item))
+					yield return item;
+			}
+		}
+
+		public static T FirstOrDefault<T>(this IEnumerable<T> source)
+		{
+			foreach (T item in source)
+			{
+				return item;
+			}
+			return default(T);
+		}
+
+		public static T FirstOrDefault<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+		{
+			foreach (T item in source)
+			{
+				if (predicate(item))
+					return item;
+			}
+			return default(T);
+		}
+
+		public static bool Any<T>(this IEnumerable<T> source)
+		{
+			foreach (T item in source)
+			{
+				return true;
+			}
+			return false;
+		}
+
+		public static bool Any<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+		{
+			foreach (T item in source)
+			{
+				if (predicate(item))
+					return true;
+			}
+			return false;
+		}
+
+		public static int Count<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+		{
+			int count = 0;
+			foreach (T item in source)
+			{
+				if (predicate(item))
+					count++;
+			}
+			return count;
+		}
+
+		public static List<T> ToList<T>(this IEnumerable<T> source)
+		{
+			return new List<T>(source);
+		}
+	}
+}
