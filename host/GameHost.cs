@@ -1,5 +1,5 @@
-// The host's commands: click, hover, unhover, type, slide, toggle, key, wait, screen, quit. Each command but wait
-// is followed by one frame, so what it sets off takes effect as it would in the running game.
+// The host's commands: click, press, release, hover, unhover, type, slide, toggle, key, wait, screen, quit. Each
+// command but wait is followed by one frame, so what it sets off takes effect as it would in the running game.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -45,13 +45,23 @@ namespace Host
                     Console.Write(Screen());
                     return;
                 case "click":
-                    Item(rest)?.SimulateClick();
+                    Click(rest);
                     break;
+                case "press":
+                    Item(rest)?.SimulateDown();
+                    break;
+                case "release":
+                {
+                    tk2dUIItem item = Item(rest);
+                    item?.SimulateUp();
+                    item?.SimulateRelease();
+                    break;
+                }
                 case "hover":
-                    Item(rest)?.HoverOver();
+                    Hover(rest, true);
                     break;
                 case "unhover":
-                    Item(rest)?.HoverOut();
+                    Hover(rest, false);
                     break;
                 case "type":
                 {
@@ -85,6 +95,37 @@ namespace Host
 
         private static tk2dUIItem Item(string path) { return Component<tk2dUIItem>(path); }
 
+        /// <summary>Clicks a tk2dUIItem, or a uGUI button.</summary>
+        private static void Click(string path)
+        {
+            GameObject go = Find(path);
+            if (go == null) return;
+            tk2dUIItem item = go.GetComponent<tk2dUIItem>();
+            UnityEngine.UI.Button button = go.GetComponent<UnityEngine.UI.Button>();
+            if (item != null) item.SimulateClick();
+            else if (button != null) button.onClick.Invoke();
+            else Console.WriteLine(path + " has nothing to click");
+        }
+
+        /// <summary>Hovers a tk2dUIItem, or a uGUI object's pointer handlers.</summary>
+        private static void Hover(string path, bool over)
+        {
+            GameObject go = Find(path);
+            if (go == null) return;
+            tk2dUIItem item = go.GetComponent<tk2dUIItem>();
+            if (item != null)
+            {
+                if (over) item.HoverOver(); else item.HoverOut();
+                return;
+            }
+            var data = new UnityEngine.EventSystems.PointerEventData();
+            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+            {
+                if (over) (mb as UnityEngine.EventSystems.IPointerEnterHandler)?.OnPointerEnter(data);
+                else (mb as UnityEngine.EventSystems.IPointerExitHandler)?.OnPointerExit(data);
+            }
+        }
+
         private static T Component<T>(string path) where T : Component
         {
             GameObject go = Find(path);
@@ -106,7 +147,8 @@ namespace Host
             return null;
         }
 
-        /// <summary>The scene's name, then each active object that shows something: its path and its text or sprite.</summary>
+        /// <summary>The scene's name, then each active object that shows something: its path and its text, its sprite
+        /// (and "disabled" for a disabled sprite button), or a slider's or progress bar's value.</summary>
         public static string Screen()
         {
             var sb = new StringBuilder();
@@ -128,8 +170,18 @@ namespace Host
             if (mesh != null) return "\"" + mesh.text + "\"";
             UnityEngine.UI.Text text = go.GetComponent<UnityEngine.UI.Text>();
             if (text != null) return "\"" + text.text + "\"";
+            if (go.GetComponent<UnityEngine.UI.Image>() != null) return "[image]";
             tk2dBaseSprite sprite = go.GetComponent<tk2dBaseSprite>();
-            if (sprite != null && sprite.CurrentSprite != null) return "[" + sprite.CurrentSprite.name + "]";
+            if (sprite != null && sprite.CurrentSprite != null)
+            {
+                tk2dSpriteButton button = go.GetComponent<tk2dSpriteButton>();
+                bool disabled = button != null && button.ButtonState == tk2dSpriteButton.eButtonState.kDisabled;
+                return "[" + sprite.CurrentSprite.name + "]" + (disabled ? " disabled" : "");
+            }
+            tk2dUIScrollbar scrollbar = go.GetComponent<tk2dUIScrollbar>();
+            if (scrollbar != null) return scrollbar.Value.ToString("0.00", CultureInfo.InvariantCulture);
+            tk2dUIProgressBar progress = go.GetComponent<tk2dUIProgressBar>();
+            if (progress != null) return progress.Value.ToString("0.00", CultureInfo.InvariantCulture);
             return null;
         }
     }

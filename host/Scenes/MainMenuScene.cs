@@ -1,5 +1,5 @@
 // The scene "MainMenu": the menu's buttons, the welcome label and logo, and the window manager with the profile
-// windows and the dialogs.
+// windows, the dialogs and the other windows (MainMenuWindows).
 using TimeManagerEngine;
 using UnityEngine;
 
@@ -9,6 +9,7 @@ namespace Host
     {
         public static void Build()
         {
+            Kit.Obj("Camera").AddComponent<tk2dCamera>();
             Kit.Sprite(null, "Background", "bg_main_menu");
             GameObject menu = Kit.Obj("Menu");
             var manager = Kit.Add<MainMenuManager>(menu);
@@ -20,8 +21,12 @@ namespace Host
             Animation bottomAnim = Kit.Anim(bottom, "bottom_panel_show", "bottom_panel_hide");
             Kit.Button(bottom, "ButtonPlay", manager, "MoveToMap", "title_btn_play");
             GameObject profiles = Kit.Button(bottom, "ButtonPlayers", manager, "OpenPlayerPanel", "title_btn_players").gameObject;
+            Kit.Button(bottom, "ButtonSettings", manager, "OpenSettingsPanel", "title_btn_settings");
+            Kit.Button(bottom, "ButtonExtras", manager, "OpenExtrasPanel", "title_btn_extras");
+            Kit.Button(bottom, "ButtonAchievements", manager, "OpenAchievementsPanel", "title_btn_achievements");
             GameObject exit = Kit.Button(bottom, "ButtonQuit", manager, "OnButtonQuit_Click", "title_btn_exit").gameObject;
-            GameObject trophy = Kit.Button(bottom, "ButtonTrophies", manager, "OpenExtrasTrophyScene", "title_btn_trophies", false).gameObject;
+            GameObject trophies = Kit.Obj("Trophies", bottom);
+            GameObject trophy = Kit.Button(trophies, "ButtonTrophies", manager, "OpenExtrasTrophyScene", "title_btn_trophies", false).gameObject;
 
             tk2dTextMesh welcome = Kit.Label(menu, "WelcomeLabel");
             Kit.Add<WelcomeLabel>(welcome.gameObject, "label", welcome);
@@ -32,12 +37,13 @@ namespace Host
             tk2dSprite shadow = Kit.Sprite(null, "ShadowScene", "shadow", false);
 
             Kit.Set(manager, "windowManager", wndManager, "bottomPanelAnim", bottomAnim, "shadowScene", shadow,
-                "exitButton", exit, "trophyButton", trophy, "_trophyButton", trophy,
+                "exitButton", exit, "trophyButton", trophies, "_trophyButton", trophy,
                 "welcomeLabel", welcome.gameObject, "profilesButton", profiles);
 
             PlayersPanel(windows);
             NewPlayerPanel(windows);
             Dialogs(windows);
+            MainMenuWindows.Build(menu, manager, windows);
         }
 
         private static void PlayersPanel(GameObject windows)

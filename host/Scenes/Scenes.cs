@@ -8,6 +8,13 @@ namespace Host
         public static void Register()
         {
             EngineLoop.RegisterScene("MainMenu", MainMenuScene.Build);
+            EngineLoop.RegisterScene("ExtrasTrophy", TrophyRoomScene.Build);
+            EngineLoop.RegisterScene("Loader", LoaderScene.Build);
+            EngineLoop.RegisterScene("MetaMap", MetaMapScene.Build);
+            EngineLoop.RegisterScene("Comics_new01", ComicsScenes.Build);
+            EngineLoop.RegisterScene("ExtrasArt", ExtrasScenes.Build);
+            EngineLoop.RegisterScene("ExtrasMusic", ExtrasScenes.Build);
+            EngineLoop.RegisterScene("ExtrasGuide", ExtrasScenes.Build);
         }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-ins for Unity's UI (uGUI) components that the scripts touch: Text (text, color) and Image.
+// Stand-ins for Unity's UI (uGUI) components that the scripts touch: Text (text, color) and Image, and the Button
+// the host clicks (its onClick calls what the scene set up).
 namespace UnityEngine.UI
 {
     public class Text : MonoBehaviour
@@ -8,4 +9,9 @@ namespace UnityEngine.UI
     }
 
     public class Image : MonoBehaviour { }
+
+    public class Button : MonoBehaviour
+    {
+        public Events.UnityEvent onClick = new Events.UnityEvent();
+    }
 }

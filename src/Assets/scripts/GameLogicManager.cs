@@ -491,7 +491,7 @@ namespace TimeManagerEngine
 						if (obj.IsGardenTree) 
 						{ 
 							GardenTree obj_GardenTree = (GardenTree)obj;
-							if (obj_GardenTree.state == GardenTree.State.emptySeat)
+							if (obj_GardenTree.state == GardenTree.State.bed)
 								action = ActionType.Act_Obj_Build;
 							else if (obj_GardenTree.state == GardenTree.State.sprout) 
 								action = ActionType.Act_Obj_Upgrade;

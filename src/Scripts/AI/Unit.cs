@@ -10,7 +10,7 @@ namespace TimeManagerEngine
 		public GameObject							effect_stun;
 		public GameObject							effect_speedBoost;
 		public GameObject							effect_slowDown;
-		public ResourceType							unitType = ResourceType.Invalid;
+		public ResourceType							unitType = (ResourceType)(-1);
 
 		protected List<GameObject>					animationRelatedObjects = new List<GameObject>();
 		
@@ -120,7 +120,7 @@ namespace TimeManagerEngine
 			currReward.Clear();
 			ActionsQueueManager.I.WorkerFinishedWork(this, currentAction, target);
             
-            if (target is Obstacle && (target as Obstacle).creator != ObjectType.None)
+            if (target is Obstacle && (target as Obstacle).creator != ObjectType.Obj_None)
 		    {
 		        if ((target as Obstacle).creator == ObjectType.Obj_Altar)
 		        {

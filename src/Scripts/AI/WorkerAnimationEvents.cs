@@ -8,6 +8,7 @@ namespace TimeManagerEngine
 
 		public void Spawn_PickEffect()
 		{
+			target.Spawn_PickEffect ();
 			AudioManager.I.PlaySound(AudioClipId.sound_worker_mine);
 		}
 

@@ -63,7 +63,7 @@ namespace TimeManagerEngine
 				TaskManager.I.event_tasksCompleted += Handleevent_tasksCompleted;
 				BoostsManager.I.event_boostUsed += Handleevent_boostUsed;
 
-				_countedAchievements = PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].CountedAchievements;
+				_countedAchievements = Player.I.CountedAchievements;
 			}
 		}
 

@@ -79,7 +79,7 @@ namespace TimeManagerEngine{
 			{
 				if( Player.Instance.ResourcesHave[i] < resNeed[i] )
 				{
-					if(i == (int)ResourceType.kResourcePower || i == (int)ResourceType.kResourceMushroom || i == (int)ResourceType.kResourceLifeWater || i == (int)ResourceType.kResourceSerumOfTruth)
+					if(i == (int)ResourceType.Res_Worker || i == (int)ResourceType.Res_Fireman || i == (int)ResourceType.Res_Wizard || i == (int)ResourceType.Res_Humorist)
 					{
 						neededResources.Insert(0, i);
 					}

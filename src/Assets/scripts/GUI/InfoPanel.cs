@@ -85,8 +85,8 @@ namespace TimeManagerEngine{
 			{			
 				if (need[i] > 0) 
 				{
-					if( i == (int)ResourceType.kResourcePower || i == (int)ResourceType.kResourceMushroom
-					   || i == (int)ResourceType.kResourceLifeWater || i == (int)ResourceType.kResourceEnergoNight)
+					if( i == (int)ResourceType.Res_Worker || i == (int)ResourceType.Res_Fireman
+					   || i == (int)ResourceType.Res_Wizard || i == (int)ResourceType.Res_Humorist)
 					{
 						resIndexes.Insert( 0, i ); 
 					}

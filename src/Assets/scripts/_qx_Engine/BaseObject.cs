@@ -125,7 +125,7 @@ namespace TimeManagerEngine
 		public virtual void Init(ObjectType objType)
 		{
 			objectType = objType;
-			if (objType == ObjectType.Obst_Convert)
+			if (objType == (ObjectType)63) // Obst_Convert, a type ObjectType lacks: 63 is a free value
 			{
 				GetComponent<Renderer>().enabled = false;
 			}
@@ -272,7 +272,7 @@ namespace TimeManagerEngine
 			}
 			else if (GameConsts.IsFarm(objType))
 			{
-				FarmType farmType = (FarmType)(objType - ObjectType.Pr_Farm_Field_Hemp);
+				FarmType farmType = (FarmType)(objType - ObjectType.Obj_Farm01);
 				return "farm_" + farmType;
 			}
 			else if (GameConsts.IsWaterColumn(objType))

@@ -12,7 +12,7 @@ namespace TimeManagerEngine
 		public void SetIcon(ResourceType type)
 		{
 			// hide image if removed or obtained
-			if (type >= ResourceType.Count || type < 0)
+			if (type >= ResourceType.Res_MaxIndex || type < 0)
 			{
 				iconSprite.GetComponent<Renderer>().enabled = false;
 				return;

@@ -19,7 +19,7 @@ namespace TimeManagerEngine
 				return;
 			}
 
-			if (wqLocalSingletonBehaviour<GameLogicManager>.I.GetAvailableAction(curBuilding) != ActionType.Act_Obj_Upgrade)
+			if (wqLocalSingletonBehaviour<GameLogicManager>.I.GetAvailableAction(curBuilding, false) != ActionType.Act_Obj_Upgrade)
 			{
 				upgradeableIcon.gameObject.SetActive(false);
 			}

@@ -57,7 +57,7 @@ namespace TimeManagerEngine {
 
         
         public List<EnemyInfo> enemies = new List<EnemyInfo>();
-        public Dictionary<EnemyInfo, BaseMoveableObject> enemyInstances = new Dictionary<EnemyInfo, BaseMoveableObject>();
+        public Dictionary<EnemyInfo, BaseObject> enemyInstances = new Dictionary<EnemyInfo, BaseObject>();
         private Dictionary<EnemyInfo, float> delays = new Dictionary<EnemyInfo, float>();
 
         #endregion

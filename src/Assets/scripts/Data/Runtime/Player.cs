@@ -8,7 +8,7 @@ using UnityEngine;
 /// <summary>
 /// The players' profiles with their progress, and the game's settings; kept in a file in the data folder.
 /// </summary>
-public partial class Player : wqGlobalSingletonBehaviour<Player>
+public class Player : wqGlobalSingletonBehaviour<Player>
 {
 	public const int LEVELS_COUNT = 60;
 
@@ -57,6 +57,8 @@ public partial class Player : wqGlobalSingletonBehaviour<Player>
 	/// The stars the level being played would earn now.
 	/// </summary>
 	public int currStarsAmount;
+
+	private readonly ResourcesAmount resourcesHave = new ResourcesAmount();
 
 
 	private static int[] NewArray(int length, int value)
@@ -226,6 +228,34 @@ public partial class Player : wqGlobalSingletonBehaviour<Player>
 	public void SaveLevelData()
 	{
 		Save();
+	}
+
+	#endregion
+
+	#region Resources of the level being played
+
+	public ResourcesAmount ResourcesHave
+	{
+		get { return resourcesHave; }
+	}
+
+	public void AddResources(ResourcesAmount amount, BaseObject obj = null)
+	{
+		resourcesHave.AddResources(amount);
+		if (event_resourcesAmountChanged != null)
+			event_resourcesAmountChanged(amount);
+	}
+
+	public void AddResources(ResourcesAmount amount, Vector3 position)
+	{
+		AddResources(amount);
+	}
+
+	public void DecreaseResources(ResourcesAmount amount, BaseMapObject obj = null)
+	{
+		resourcesHave.DecreaseResources(amount);
+		if (event_resourcesAmountChanged != null)
+			event_resourcesAmountChanged(amount);
 	}
 
 	#endregion

@@ -85,9 +85,10 @@ namespace TimeManagerEngine{
 			Player.Instance.SoundVolume = soundVolumeCachedValue;
 			Player.Instance.MusicVolume = musicVolumeCachedValue;
 			Player.Instance.Fullscreen = fullscreenCachedValue;
+			systemCursorToggle.IsOn = systemCursorCachedValue;
 			Player.Instance.Save();
 
-			if( Application.loadedLevelName.Equals("MainMenu"))
+			if( Application.loadedLevelName.Contains("MetaMap") || Application.loadedLevelName.Equals("MainMenu"))
 			{
 				wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd(this, true, false);
 			}

@@ -25,7 +25,7 @@ namespace TimeManagerEngine
 
 		public void OnButtonOk_Clicked()
 		{
-			wqLocalSingletonBehaviour<MainMenuManager>.Instance.windowManager.ChangeWndTo("SettingsPanel", true, true, true);
+			wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.ChangeWndTo("SettingsPanel", true, true, true);
 		}
 	}
 }

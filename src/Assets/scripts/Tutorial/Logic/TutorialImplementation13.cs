@@ -35,7 +35,7 @@ namespace TimeManagerEngine
 
     public override void Launch()
     {
-      if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentMode == (int)AppModes.free)
+      if (Player.I.CurrentMode == (int)AppModes.free)
       {
         curTutorialIndex = 0;
         WaitChest();

@@ -6,5 +6,5 @@ using UnityEngine;
 /// </summary>
 public class Chest : ProductionBuilding
 {
-
+    [HideInInspector] public EnemyManager.EnemyInfo info;
 }

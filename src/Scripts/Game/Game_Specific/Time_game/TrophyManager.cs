@@ -44,10 +44,7 @@ public class TrophyManager : wqLocalSingletonBehaviour<TrophyManager>
     {
         foreach(var trophy in _trophies)
         {
-            if(Player.I.trophies[(int)trophy.TrophyData.TrophyType] == 1)
-            {
-                trophy.TrophyData.Taked = true;
-            }
+            trophy.TrophyData.Taked = Player.I.trophies[(int)trophy.TrophyData.TrophyType] == 1;
         }
     }
     /// <summary>

@@ -198,44 +198,44 @@ namespace TimeManagerEngine
 
             if (GameConsts.IsHouse(objType))
             {
-                return prefabs_houses[(int) objType - (int) ObjectType.Building_Hut];
+                return prefabs_houses[(int) objType - (int) ObjectType.Obj_House01];
             }
 
             if (GameConsts.IsWizardHouse(objType))
             {
-                return prefabs_wizardHouses[(int) objType - (int) ObjectType.Building_WizardHouse01];
+                return prefabs_wizardHouses[(int) objType - (int) ObjectType.Obj_WizardHouse01];
             }
 
             if (GameConsts.IsFiremanHouse(objType))
             {
-                return prefabs_firemanHouses[(int) objType - (int) ObjectType.Building_FiremanHouse01];
+                return prefabs_firemanHouses[(int) objType - (int) ObjectType.Obj_FiremanHouse01];
             }
 
             if (GameConsts.IsHumoristHouse(objType))
             {
-                return prefabs_humoristHouses[(int) objType - (int) ObjectType.Building_HumoristHouse01];
+                return prefabs_humoristHouses[(int) objType - (int) ObjectType.Obj_HumoristHouse01];
             }
 
             if (GameConsts.IsProductionBuilding(objType))
             {
                 if (GameConsts.IsMill(objType))
                 {
-                    return prefabs_mills[(int) objType - (int) ObjectType.Obj_Mill];
+                    return prefabs_mills[(int) objType - (int) ObjectType.Obj_Mill01];
                 }
 
                 if (GameConsts.IsSawmill(objType))
                 {
-                    return prefabs_sawmills[(int) objType - (int) ObjectType.Obj_Sawmill];
+                    return prefabs_sawmills[(int) objType - (int) ObjectType.Obj_Sawmill01];
                 }
 
                 if (GameConsts.IsQuarry(objType))
                 {
-                    return prefabs_quarries[(int) objType - (int) ObjectType.Obj_Quarry];
+                    return prefabs_quarries[(int) objType - (int) ObjectType.Obj_Quarry01];
                 }
                 
                 if (GameConsts.IsMine(objType))
                 {
-                    return prefabs_mines[(int) objType - (int) ObjectType.Obj_Mine];
+                    return prefabs_mines[(int) objType - (int) ObjectType.Obj_Mine01];
                 }
             }
 
@@ -520,7 +520,7 @@ namespace TimeManagerEngine
 
             if (action == ActionType.Act_Res_Take && !obj.IsHall)
             {
-                if (((Obstacle)obj).creator != ObjectType.Undefined)
+                if (((Obstacle)obj).creator != ObjectType.Obj_None)
                 {
                     if (((Obstacle)obj).creator == ObjectType.Obj_Altar)
                     {

@@ -265,7 +265,7 @@ namespace TimeManagerEngine
         {
             float rez = 0f;
 
-            while (endPnt.prevPoint != startPnt.pathPoint && endPnt.prevPoint != null)
+            while (endPnt != startPnt && endPnt.prevPoint != null)
             {
                 rez += Vector3.Magnitude(endPnt.pathPoint.PointPosition - endPnt.prevPoint.PointPosition);
                 endPnt = pathPointsToFind[endPnt.prevPoint];

@@ -350,7 +350,7 @@ namespace TimeManagerEngine
 
 		    if ((currentAction_passive == ActionType.Act_Obj_Build) 
 		        || (currentAction_passive == ActionType.Act_Obj_Upgrade)
-		        || (currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obj_Obstruction_Log &&  ObjectType <= ObjectType.Obj_Obstruction_Rock03)
+		        || (currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obst_Stone01 &&  ObjectType <= ObjectType.Obst_Pit03)
 		        || GameConsts.IsEpicBuild(ObjectType))
 		    {
 		        effectPos = transform.position;
@@ -373,12 +373,12 @@ namespace TimeManagerEngine
 			}
 			else
 			//уничтожение препятствий
-			if (currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obj_Obstruction_Log && ObjectType <= ObjectType.Obj_Obstruction_Stone)
+			if (currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obst_Stone01 && ObjectType <= ObjectType.Obst_Wood03)
 			{
 				EffectManager.I.CreateEffect(EffectType.kEffect_BuildingEnd, effectPos, null, true);
 			}
 			else 
-			if (currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obj_Obstruction_Bush && ObjectType <= ObjectType.Obj_Obstruction_Rock03)
+			if (currentAction_passive == ActionType.Act_Obst_Remove && ObjectType >= ObjectType.Obst_Swamp01 && ObjectType <= ObjectType.Obst_Pit03)
 			{
 				EffectManager.I.CreateEffect(EffectType.kEffect_Explosion, effectPos, null, true);
 				AudioManager.I.PlaySound(AudioClipId.sound_explosion);
