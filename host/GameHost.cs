@@ -135,10 +135,20 @@ namespace Host
             return c;
         }
 
-        /// <summary>The active object at that hierarchy path, or whose path ends in it when only one does.</summary>
+        /// <summary>The active object at that hierarchy path, or whose path ends in it when only one does; "PATH#N" is
+        /// the Nth of those that have or end in that path, in the screen's order (copies of one prefab share a name).</summary>
         public static GameObject Find(string path)
         {
             var active = EngineLoop.AllObjects.Where(o => o.activeInHierarchy).ToArray();
+            int hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int n))
+            {
+                string named = path.Substring(0, hash);
+                var all = active.Where(o => o.transform.Path == named || o.transform.Path.EndsWith("/" + named)).ToArray();
+                if (n >= 1 && n <= all.Length) return all[n - 1];
+                Console.WriteLine("no active object " + path);
+                return null;
+            }
             GameObject exact = active.FirstOrDefault(o => o.transform.Path == path);
             if (exact != null) return exact;
             var ending = active.Where(o => o.transform.Path.EndsWith("/" + path)).ToArray();

@@ -21,6 +21,7 @@ namespace Host
                 "cursorTexture", new Texture2D(32, 32) { name = "cursor" });
             Kit.Add<LocalizationManager>(Kit.Obj("LocalizationManager"));
             Kit.Add<AppTimer>(Kit.Obj("AppTimer"));
+            Kit.Add<AnimationsLibsManager>(Kit.Obj("AnimationsLibsManager"));
             var sounds = new List<AudioClipEntity>();
             var music = new List<AudioClipEntity>();
             foreach (AudioClipId id in Enum.GetValues(typeof(AudioClipId)))

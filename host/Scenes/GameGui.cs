@@ -41,7 +41,7 @@ namespace Host
             Kit.Add<wqSingleWindowManager>(windows, "wndManager", wndManager);
 
             GameObject bottom = Kit.Obj("BottomPanel", gui, true, 0f, -340f);
-            Kit.Button(bottom, "ButtonPause", manager, "OpenPausePanel");
+            Kit.SpriteOn<tk2dSprite>(Kit.Button(bottom, "ButtonPause", manager, "OpenPausePanel").gameObject, "btn_pause");
             Tasks(bottom);
             Boosts(bottom);
             GameObject resources = Resources(gui);

@@ -19,7 +19,7 @@ namespace Host
             Kit.Add<Loader>(Kit.Obj("Loader"), "progresRender", fill.GetComponent<MeshRenderer>(), "progress", progress);
 
             Kit.Obj("BackgroundRenderTexture").AddComponent<BackgroundRenderTexture>();
-            Kit.Obj("EnvironmentManager").AddComponent<EnvironmentManager>();
+            Kit.Add<EnvironmentManager>(Kit.Obj("EnvironmentManager"), "baseEnvObjectPrefab", Prefabs.EnvObject, "_environments", Prefabs.Environments);
             GameObject backCamera = Kit.Obj("BackTextureCamera", null, false);
             Kit.Add<BackTextureManager>(Kit.Obj("BackTextureManager"), "backTextureCamera", backCamera.AddComponent<Camera>(),
                 "backTK2dCamera", backCamera.AddComponent<tk2dCamera>());

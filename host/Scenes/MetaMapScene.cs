@@ -18,13 +18,13 @@ namespace Host
             GameObject map = Kit.Obj("Map");
             var manager = Kit.Add<MetaMapManager>(map, "selectEffect", Kit.Sprite(map, "SelectEffect", "select_effect").gameObject);
 
-            GameObject levels = Kit.Obj("Levels", map);
+            List<int> levels = LevelsWithFiles();
+            GameObject buttons = Kit.Obj("Levels", map);
+            foreach (int level in levels) LevelButton(buttons, level, X(level), Y(level));
             GameObject decor = Kit.Obj("Decor", map);
-            foreach (int level in LevelsWithFiles())
+            foreach (int level in levels)
             {
-                float x = -400f + 120f * (level - 1), y = level % 2 == 0 ? 60f : -60f;
-                LevelButton(levels, level, x, y);
-                GameObject env = Kit.Obj("Env" + level.ToString("D2"), decor, true, x + 40f, y + 80f);
+                GameObject env = Kit.Obj("Env" + level.ToString("D2"), decor, true, X(level) + 40f, Y(level) + 80f);
                 Kit.Add<MapEnvironmentObject>(env, "levelNum", level, "envObject", Kit.Sprite(env, "Object", "map_env", false).gameObject,
                     "anim", Kit.Anim(env, "map_env_idle"));
             }
@@ -44,6 +44,10 @@ namespace Host
             Kit.Add<wqSingleWindowManager>(windows, "wndManager", windows.AddComponent<wqWindowManager>());
             MainMenuWindows.SettingsWindows(windows);
         }
+
+        private static float X(int level) { return -400f + 120f * (level - 1); }
+
+        private static float Y(int level) { return level % 2 == 0 ? 60f : -60f; }
 
         /// <summary>The numbers of the levels whose files are shipped (Levels/level_NN.txt), in order.</summary>
         private static List<int> LevelsWithFiles()

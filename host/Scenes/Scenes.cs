@@ -12,6 +12,7 @@ namespace Host
             EngineLoop.RegisterScene("Loader", LoaderScene.Build);
             EngineLoop.RegisterScene("MetaMap", MetaMapScene.Build);
             EngineLoop.RegisterScene("Comics_new01", ComicsScenes.Build);
+            EngineLoop.RegisterScene("Game_temp", GameScene.Build);
             EngineLoop.RegisterScene("ExtrasArt", ExtrasScenes.Build);
             EngineLoop.RegisterScene("ExtrasMusic", ExtrasScenes.Build);
             EngineLoop.RegisterScene("ExtrasGuide", ExtrasScenes.Build);

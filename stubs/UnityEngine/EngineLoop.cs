@@ -101,8 +101,10 @@ namespace UnityEngine
             loading = made;
             try { make(); }
             finally { loading = outer; }
+            var madeSet = new HashSet<GameObject>(made);
             foreach (GameObject go in made)
-                if (!go.destroyed && go.activeInHierarchy) AwakeObject(go);
+                if (!go.destroyed && go.activeInHierarchy && !(go.transform.parent != null && madeSet.Contains(go.transform.parent.gameObject)))
+                    AwakeObject(go);
         }
 
         /// <summary>Loads a scene now, as the end of a frame would.</summary>

@@ -287,7 +287,7 @@ namespace Game.Tests
                 Texture picture = button.GetComponent<MeshRenderer>().material.mainTexture;
                 Assert.NotNull(picture);
                 Assert.True(picture.width > 0);
-                Assert.Contains("OpenURL https://publisher.example/games", run.Do("click MPCbutton"));
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.Do("click MPCbutton"), "OpenURL https://publisher.example/games"));
             }
         }
     }

@@ -34,7 +34,7 @@ namespace Game.Tests
             Player.I.CurrentLevel = 1;
             EngineLoop.LoadScene("GuiTry");
             EngineLoop.Frame();
-            TaskManager.I.LoadData(new LDStartCondition(), new LDEndCondition { end_condition_total = 30, end_condition_amount03 = 10, end_condition_amount02 = 20, end_condition_amount01 = 30 },
+            BoostsManager.I.LoadData(new List<int>{1}); TaskManager.I.LoadData(new LDStartCondition(), new LDEndCondition { end_condition_total = 30, end_condition_amount03 = 10, end_condition_amount02 = 20, end_condition_amount01 = 30 },
                 new List<LDTask> { new LDTask { task_type = (int)TaskType.gather_food, task_amount = 5 }, new LDTask { task_type = (int)TaskType.remove_stone, task_amount = 1 } });
             o.WriteLine(run.Do("wait 1", "screen"));
             o.WriteLine(run.Do("click StartPanel/ButtonOk", "wait 1", "screen"));

@@ -243,7 +243,7 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 	{
 		resourcesHave.AddResources(amount);
 		if (event_resourcesAmountChanged != null)
-			event_resourcesAmountChanged(amount);
+			event_resourcesAmountChanged(resourcesHave);
 	}
 
 	public void AddResources(ResourcesAmount amount, Vector3 position)
@@ -255,7 +255,7 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 	{
 		resourcesHave.DecreaseResources(amount);
 		if (event_resourcesAmountChanged != null)
-			event_resourcesAmountChanged(amount);
+			event_resourcesAmountChanged(resourcesHave);
 	}
 
 	#endregion
