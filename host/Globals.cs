@@ -21,7 +21,7 @@ namespace Host
                 "cursorTexture", new Texture2D(32, 32) { name = "cursor" });
             Kit.Add<LocalizationManager>(Kit.Obj("LocalizationManager"));
             Kit.Add<AppTimer>(Kit.Obj("AppTimer"));
-            Kit.Add<AnimationsLibsManager>(Kit.Obj("AnimationsLibsManager"));
+            Kit.Add<AnimationsLibsManager>(Kit.Obj("AnimationsLibsManager"), "waterlilySpriteAnimation", Prefabs.WaterlilyAnimation);
             var sounds = new List<AudioClipEntity>();
             var music = new List<AudioClipEntity>();
             foreach (AudioClipId id in Enum.GetValues(typeof(AudioClipId)))

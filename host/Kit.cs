@@ -100,6 +100,12 @@ namespace Host
         {
             return new AnimationClip { name = name, length = length };
         }
+
+        /// <summary>Gives the controller's clip of that state an event calling the method at that time of the clip.</summary>
+        public static void Event(RuntimeAnimatorController controller, string state, string method, float time)
+        {
+            controller.clips.Find(c => c.name == state).AddEvent(new AnimationEvent { functionName = method, time = time });
+        }
     }
 
     /// <summary>The sprite atlas: a collection that learns each sprite name the scenes give it.</summary>

@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace Host
 {
-    public static class Prefabs
+    public static partial class Prefabs
     {
         /// <summary>The sprites the map objects and the worker are set to by name.</summary>
         private static readonly string[] CodeSprites =
@@ -103,7 +103,7 @@ namespace Host
 
         public static EpicBuildingList EpicBuildings
         {
-            get { return Once(ref epicBuildings, () => ScriptableObject.CreateInstance<EpicBuildingList>()); }
+            get { return Once(ref epicBuildings, MakeEpicBuildings); }
         }
 
         private static T Once<T>(ref T field, Func<T> make) where T : class
@@ -143,6 +143,7 @@ namespace Host
         {
             T building = MapObject<T>(name, sprite, -60f);
             Kit.Sprite(building.gameObject, "Snow", sprite + "_snow");
+            if (building is House || building is ProductionBuilding) UpgradeIcon(building);
             return building;
         }
 
@@ -187,6 +188,10 @@ namespace Host
             tk2dSprite body = Kit.SpriteOn<tk2dSprite>(model, "worker");
             var controller = new RuntimeAnimatorController { name = "WorkerController" };
             foreach (string state in WorkerStates) controller.clips.Add(Kit.Clip(state, state == "idle" ? 1f : 0.5f));
+            Kit.Event(controller, "Pick", "Spawn_PickEffect", 0.25f);
+            Kit.Event(controller, "Hammer", "Spawn_AxeEffect", 0.25f);
+            Kit.Event(controller, "Hammer_2", "Spawn_HummerEffect", 0.25f);
+            Kit.Event(controller, "take", "Spawn_TakeEffect", 0.25f);
             var animator = model.AddComponent<Animator>();
             animator.runtimeAnimatorController = controller;
             GameObject pick = Tool(model, "Pick", "worker_pick");

@@ -8,8 +8,8 @@ namespace Host
 {
     public static class Trophies
     {
-        /// <summary>The first trophy's level; the next ones follow every LevelStep levels.</summary>
-        public const int FirstLevel = 4, LevelStep = 4;
+        /// <summary>The first trophy's level (level 20 holds the first epic ruin); the next ones follow every LevelStep levels.</summary>
+        public const int FirstLevel = 20, LevelStep = 4;
 
         private static List<Trophy> all;
 

@@ -48,7 +48,6 @@ namespace Host
             GameObject timer = Timer(gui);
             GameObject blocker = Kit.Obj("UIBlocker", gui, false);
             blocker.AddComponent<BoxCollider>();
-            blocker.AddComponent<tk2dUIItem>();
             GameObject tutorial = Kit.Button(gui, "ButtonTutorial", manager, "OnChangeTutorialEnabledButton_clicked").gameObject;
             tk2dSprite shadow = Kit.Sprite(null, "ShadowScene", "shadow", false);
             Kit.Set(manager, "windowManager", wndManager, "bottomPanelAnim", Kit.Anim(bottom, "bottom_panel_show", "bottom_panel_hide"),
@@ -58,19 +57,22 @@ namespace Host
                 "changeTutorialEnabledLabel", Kit.Label(tutorial, "Caption"));
 
             StartWindows(windows);
-            PausePanel pause = Pause(windows);
+            Pause(windows);
             Finish(windows);
             MainMenuScene.Dialogs(windows);
-            Settings(windows);
+            MainMenuWindows.SettingsWindows(windows);
+            // The guide has no script of its own in the game's code: its Ok changes the window back to the pause window.
             GameObject guide = Kit.Obj("GuidePanel", windows, false);
             guide.AddComponent<wqWindowCustomClip>();
             Kit.Label(guide, "Title", "guide_txt_header");
             Kit.Label(guide, "Body", "guide_txt_body");
-            Kit.Button(guide, "ButtonOk", pause, "OnConfirmNo_Clicked", "common_btn_ok");
+            Kit.Button(guide, "ButtonOk", null, null, "common_btn_ok").OnClick += () => wndManager.ChangeWndTo("PausePanel", true, true, true);
 
             InfoPanels(gui);
             ActionPanels(gui);
             Object.FindObjectOfType<AchievementManager>().panel = AchievementToast(gui);
+            // The S key's picture of the level: the user interface is hidden while it is taken.
+            Kit.Add<ScreenShooter>(Kit.Obj("ScreenShooter"), "_userInterface", new System.Collections.Generic.List<GameObject> { gui, windows });
         }
 
         private static UnityEngine.UI.Text Text(GameObject parent, string name)
@@ -175,7 +177,7 @@ namespace Host
             Kit.Button(message, "ButtonOk", startMessage, "OnButtonOk_Click", "common_btn_ok");
         }
 
-        private static PausePanel Pause(GameObject windows)
+        private static void Pause(GameObject windows)
         {
             GameObject go = Kit.Obj("PausePanel", windows, false);
             var panel = go.AddComponent<PausePanel>();
@@ -186,7 +188,6 @@ namespace Host
             Kit.Button(go, "ButtonSettings", panel, "OnButtonSettings_Clicked", "pause_btn_settings");
             Kit.Button(go, "ButtonMap", panel, "OnButtonMap_Clicked", "pause_btn_map");
             Kit.Button(go, "ButtonMenu", panel, "OnButtonMenu_Clicked", "pause_btn_menu");
-            return panel;
         }
 
         /// <summary>An achievement's or trophy's picture: pressing it shows its description, letting go hides it.</summary>
@@ -242,37 +243,6 @@ namespace Host
             }
             Kit.Set(panel, "buttonGroupNormal", groups[0], "buttonGroupExpert", groups[1], "trophiesGroup", trophiesGroup,
                 "stars", stars, "trophies", achievements, "trophyElement", trophyElement);
-        }
-
-        /// <summary>The settings window of the level: sound, music, full screen and cursor; Ok and Cancel go back to
-        /// the pause window.</summary>
-        private static void Settings(GameObject windows)
-        {
-            GameObject go = Kit.Obj("SettingsPanel", windows, false);
-            var panel = go.AddComponent<SettingsPanel>();
-            Kit.Label(go, "Title", "settings_txt_header");
-            var buttons = new tk2dSpriteButton[2];
-            var sliders = new tk2dUIScrollbar[2];
-            var toggles = new tk2dUIToggleButton[2];
-            string[] names = { "Sound", "Music", "Fullscreen", "SystemCursor" };
-            string[] methods = { "OnButtonSound_Clicked", "OnSliderSound_ValueChanged", "OnButtonMusic_Clicked", "OnSliderMusic_ValueChanged",
-                "OnToggleFullscreen_Toggle", "OnToggleSystemCursor_Changed" };
-            for (int i = 0; i < 2; i++)
-            {
-                Kit.Label(go, names[i] + "Label", "settings_txt_" + names[i].ToLower());
-                GameObject button = Kit.Button(go, "Button" + names[i], panel, methods[2 * i]).gameObject;
-                buttons[i] = Kit.Sprite(button, "Icon", "icon_" + names[i].ToLower()).gameObject.AddComponent<tk2dSpriteButton>();
-                sliders[i] = Kit.Add<tk2dUIScrollbar>(Kit.Obj("Slider" + names[i], go), "sendMessageTarget", go,
-                    "SendMessageOnScrollMethodName", methods[2 * i + 1]);
-                GameObject toggle = Kit.Button(go, "Toggle" + names[i + 2], null, null,
-                    i == 0 ? "settings_txt_fullscreen" : "settings_txt_system_cursor").gameObject;
-                toggles[i] = Kit.Add<tk2dUIToggleButton>(toggle, "sendMessageTarget", go, "SendMessageOnToggleMethodName", methods[4 + i],
-                    "onStateGO", Kit.Sprite(toggle, "On", "checkbox_on").gameObject, "offStateGO", Kit.Sprite(toggle, "Off", "checkbox_off").gameObject);
-            }
-            Kit.Button(go, "ButtonOk", panel, "OnButtonOk_Clicked", "common_btn_ok");
-            Kit.Button(go, "ButtonDecline", panel, "OnButtonDecline_Clicked", "common_btn_cancel");
-            Kit.Set(panel, "soundButton", buttons[0], "musicButton", buttons[1], "soundSlider", sliders[0], "musicSlider", sliders[1],
-                "fullScreenToggle", toggles[0], "systemCursorToggle", toggles[1]);
         }
 
         /// <summary>The info panels of a hovered object: panel k shows k kinds of need and what the work gives.</summary>

@@ -20,6 +20,8 @@ namespace Host
             Kit.Add<ObjectsManager>(Kit.Obj("ObjectsManager"),
                 "prefab_baseObject", Prefabs.BaseObject, "prefab_worker", Prefabs.Worker, "prefabs_houses", Prefabs.Houses,
                 "prefabs_mills", Prefabs.Mills, "prefab_obstacle", Prefabs.Obstacle, "prefab_buildingArea", Prefabs.BuildingPlace);
+            Kit.Set(Object.FindObjectOfType<ObjectsManager>(), Prefabs.SpecialObjects);
+            Kit.Set(Object.FindObjectOfType<ObjectsManager>(), Prefabs.BuildingsInPlay);
             Kit.Add<EnvironmentManager>(Kit.Obj("EnvironmentManager"), "baseEnvObjectPrefab", Prefabs.EnvObject,
                 "_environments", Prefabs.Environments);
 
@@ -49,9 +51,10 @@ namespace Host
             Manager<BoostsManager>(managers);
             Manager<ClaireManager>(managers);
             Manager<AchievementManager>(managers);
-            Manager<TrophyGameManager>(managers);
+            Kit.Set(Manager<TrophyGameManager>(managers), "_trophies", Trophies.All);
+            Kit.Set(Object.FindObjectOfType<ObjectsManager>(), "prefab_gremlin", Prefabs.Gremlin, "prefab_chest", Prefabs.EnemyChest, "prefab_claire", Prefabs.Claire);
             Kit.Add<EpicBuildingsController>(Kit.Obj("EpicBuildingsController", managers), "_epicBuildingList", Prefabs.EpicBuildings);
-            Manager<TutorialsManager>(managers);
+            Kit.Set(Manager<TutorialsManager>(managers), "implementationsPrefabsDescriptions", Prefabs.Tutorials);
             Kit.Add<ObjectsHighlighter>(Kit.Obj("ObjectsHighlighter", managers), "highlightingAtlas", Prefabs.HighlightAtlas);
         }
 

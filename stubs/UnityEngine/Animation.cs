@@ -1,12 +1,24 @@
 // Stand-in for Unity's legacy animation: Animation plays one of its clips, found by name, for the clip's length
-// (scaled time); AnimationClip is a name and a length, which the host gives.
+// (scaled time); AnimationClip is a name, a length and its events (a method name at a time), which the host gives.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    /// <summary>A clip's call, at a time of the clip, to a method of the playing object's scripts.</summary>
+    public class AnimationEvent
+    {
+        public string functionName = "";
+        public float time;
+    }
+
     public class AnimationClip : Object
     {
         private float lengthValue;
+        private readonly List<AnimationEvent> eventList = new List<AnimationEvent>();
+
+        public AnimationEvent[] events { get { return eventList.ToArray(); } }
+
+        public void AddEvent(AnimationEvent evt) { eventList.Add(evt); }
 
         /// <summary>The clip's duration in seconds.</summary>
         public float length

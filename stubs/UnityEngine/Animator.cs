@@ -1,8 +1,9 @@
 // Stand-in for Unity's Animator (Mecanim): one layer ("Base Layer") whose states are the clips of the
 // RuntimeAnimatorController, each named as its clip and lasting the clip's length. Without a controller or clips
 // any state name is taken, lasting a second. Play enters a state by name or hash, the state's normalized time runs
-// with scaled time times speed, parameters are kept by name, and entering a state calls OnStateEnter on the
-// controller's behaviours. Transitions are not modelled.
+// with scaled time times speed, the clip's events call their methods on the object as their time comes, parameters
+// are kept by name, and entering a state calls OnStateEnter on the controller's behaviours. Transitions are not
+// modelled.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -72,6 +73,8 @@ namespace UnityEngine
         [NonSerialized] private float stateLength = UnknownStateLength;
         [NonSerialized] private float startTime;
         [NonSerialized] private float startNormalized;
+        [NonSerialized] private AnimationClip clipPlaying;
+        [NonSerialized] private float eventsDoneTo;
 
         /// <summary>Unity's hash of a state or parameter name: the CRC-32 of its UTF-8 bytes.</summary>
         public static int StringToHash(string name)
@@ -186,10 +189,32 @@ namespace UnityEngine
             startTime = Time.time;
             startNormalized = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
             inState = true;
+            clipPlaying = clip;
+            eventsDoneTo = startNormalized - 0.0001f;
             if (controller == null) return;
             AnimatorStateInfo info = GetCurrentAnimatorStateInfo(0);
             foreach (StateMachineBehaviour b in controller.behaviours.ToArray())
                 if (b != null) b.OnStateEnter(this, info, 0);
+        }
+
+        /// <summary>Each frame: the events of the playing clips whose time has come (every loop of the clip) call their
+        /// method on the animator's object.</summary>
+        internal static void Tick()
+        {
+            foreach (Animator a in FindObjectsOfType<Animator>())
+                if (a.enabled && a.inState && a.clipPlaying != null) a.FireEvents();
+        }
+
+        private void FireEvents()
+        {
+            float now = NormalizedTime();
+            foreach (AnimationEvent e in clipPlaying.events)
+            {
+                float at = e.time / stateLength;
+                for (float k = (float)Math.Floor(eventsDoneTo - at) + 1f; k + at <= now && this; k++)
+                    gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+            }
+            eventsDoneTo = now;
         }
 
         private static bool IsStateOf(string stateName, int hash)

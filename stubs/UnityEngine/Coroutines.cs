@@ -121,7 +121,7 @@ namespace UnityEngine
             switch (w)
             {
                 case null: return true;
-                case WaitForSeconds s: return Time.time >= s.until;
+                case WaitForSeconds s: return Time.time >= s.until - 0.0001f;
                 case Coroutine c: return c.finished;
                 case IWaitable wt: return wt.IsDone;
                 default: return true;

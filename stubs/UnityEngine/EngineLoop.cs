@@ -139,6 +139,7 @@ namespace UnityEngine
                     if (c is MonoBehaviour mb && mb.started && mb.enabled && mb && go.activeInHierarchy)
                         Call(mb, "Update");
             Physics.Tick();
+            Animator.Tick();
             operations.RemoveAll(op => op.Step());
             Coroutines.Tick(false);
             Coroutines.Tick(true);

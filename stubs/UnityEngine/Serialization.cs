@@ -52,7 +52,7 @@ namespace UnityEngine
             if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;
             if (typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray || t.IsInterface || t.IsAbstract || typeof(Delegate).IsAssignableFrom(t)) return false;
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return false;
+            if (t.IsGenericType) return false;
             return t.IsDefined(typeof(SerializableAttribute), false) && (t.IsValueType || t.GetConstructor(Type.EmptyTypes) != null
                 || t.GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null);
         }

@@ -12,8 +12,9 @@ namespace Game.Tests
         private static Run LevelOne()
         {
             var run = new Run();
-            run.Do("type NameInput Anna", "click NewPlayerPanel/ButtonOk", "click ButtonPlay", "wait 4.5", "click ButtonNext",
-                "wait 4", "click ButtonPlay", "wait 9", "click StartPanel/ButtonOk", "wait 2", "click StartMessage/ButtonOk");
+            run.Do("type NameInput Anna", "click NewPlayerPanel/ButtonOk");
+            run.Do(Run.ThroughComics);
+            run.Do("click ButtonPlay", "wait 9", "click StartPanel/ButtonOk", "wait 2", "click StartMessage/ButtonOk");
             return run;
         }
 

@@ -16,7 +16,7 @@ namespace Game.Tests
                 Assert.Matches(@"ProgressBar: 0\.[1-8]", run.Screen);
                 run.Do("wait 3");
                 Assert.Contains("scene Comics_new01", run.Screen);
-                run.Do("click ButtonNext", "wait 4");
+                run.Do("click ButtonNext", "wait 1", "click ButtonNext", "wait 1", "click ButtonNext", "wait 6");
                 Assert.Contains("scene MetaMap", run.Screen);
                 Assert.Contains("Levels/Level01/Flag: [flag]", run.Screen);
                 Assert.Contains("Levels/Level02: [spot_1]", run.Screen);

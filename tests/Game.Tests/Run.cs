@@ -14,6 +14,12 @@ namespace Game.Tests
     {
         private readonly StringWriter output = new StringWriter();
         private readonly TextWriter console = Console.Out;
+        /// <summary>A new profile's first Play: the opening comics, paged through to the map.</summary>
+        public static readonly string[] ThroughComics =
+        {
+            "click ButtonPlay", "wait 4.5", "click ButtonNext", "wait 1", "click ButtonNext", "wait 1", "click ButtonNext", "wait 4"
+        };
+
         public readonly string DataFolder;
         public readonly GameHost Host;
 

@@ -1,57 +1,23 @@
-using UnityEngine;
-
 /// <summary>
 /// One instance for the whole run: it survives scene loads, and a later duplicate destroys itself.
 /// </summary>
-public class wqGlobalSingletonBehaviour<T> : MonoBehaviour where T : MonoBehaviour
+public class wqGlobalSingletonBehaviour<T> : wqLocalSingletonBehaviour<T> where T : UnityEngine.MonoBehaviour
 {
-	private static T instance;
-
-	public static T I
+	protected override void Awake()
 	{
-		get
-		{
-			if (instance == null)
-				instance = FindObjectOfType<T>();
-			return instance;
-		}
-	}
-
-	public static T Instance
-	{
-		get { return I; }
-	}
-
-	public static bool Inited
-	{
-		get { return instance != null; }
-	}
-
-	protected virtual void Awake()
-	{
-		if (instance != null && instance != this)
+		if (Inited && I != this)
 		{
 			Destroy(gameObject);
 			return;
 		}
-		instance = this as T;
 		DontDestroyOnLoad(gameObject);
-		DoAwake();
+		base.Awake();
 	}
 
-	public virtual void DoAwake()
+	public override void OnDestroy()
 	{
-	}
-
-	public virtual void OnDestroy()
-	{
-		if (instance != this)
+		if (Inited && I != this)
 			return;
-		DoDestroy();
-		instance = null;
-	}
-
-	public virtual void DoDestroy()
-	{
+		base.OnDestroy();
 	}
 }

@@ -52,7 +52,7 @@ namespace TimeManagerEngine
 		{
 			if (animNameHash == Animator.StringToHash("Base Layer.druidCast"))
 			{
-				float animTime = ObjectsDataManager.I.GetActionTime(target.ObjectType, currentAction);
+				float animTime = ObjectsDataManager.I.GetActionTime(target is BuildingArea ? (target as BuildingArea).objToBuild : target.ObjectType, currentAction);
 				return castClip.length/animTime;
 			}
 			

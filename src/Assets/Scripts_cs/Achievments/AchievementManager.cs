@@ -62,6 +62,7 @@ namespace TimeManagerEngine
 				TaskManager.I.event_taskChanged += Handleevent_taskChanged;
 				TaskManager.I.event_tasksCompleted += Handleevent_tasksCompleted;
 				BoostsManager.I.event_boostUsed += Handleevent_boostUsed;
+				EnemyManager.I.gremlinAchievement += Handleevent_gremlinAchievement;
 
 				_countedAchievements = Player.I.CountedAchievements;
 			}
@@ -176,6 +177,7 @@ namespace TimeManagerEngine
 			{
 				Player.I.CountAchievement(AchievementType.Architect);
 			}
+			CheckCountedAchievement();
 		}
 
 		private void Handleevent_beforeObjectDestroyed(BaseObject obj)
@@ -279,6 +281,11 @@ namespace TimeManagerEngine
 					}
 					break;
 			}
+		}
+
+		private void Handleevent_gremlinAchievement()
+		{
+			EarnAchievement(AchievementType.Scorpions);
 		}
 
 		#endregion

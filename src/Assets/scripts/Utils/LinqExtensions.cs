@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace TimeManagerEngine
 {
 	// Extensions over sequences for the game's code. Being in the namespace TimeManagerEngine, they are found
-	// before System.Linq's by the code in this namespace, so the files that import System.Linq stay unambiguous.
-	public static class LinqExtensions
+	// before System.Linq's by the code in this namespace; internal, so the host and tests see only System.Linq.
+	internal static class LinqExtensions
 	{
 		// Calls the action for each element.
 		public static void Do<T>(this IEnumerable<T> source, Action<T> action)

@@ -86,6 +86,7 @@ namespace TimeManagerEngine
 		private void Restored()
 		{
 			isRestored = true;
+			_canProduce = true;
 			currentResourceIndex = 0;
 		}
 		

@@ -40,7 +40,7 @@ public class ScreenShooter : MonoBehaviour
         texture.Apply();
         yield return 0;
         byte[] bytes = texture.EncodeToPNG();
-        File.WriteAllBytes("C:/Users/Public/Pictures/" + Player.I.CurrentLevel.ToString() + ".png", bytes);
+        File.WriteAllBytes(Path.Combine(Application.persistentDataPath, Player.I.CurrentLevel.ToString() + ".png"), bytes);
         DestroyObject(texture);
         yield return new WaitForSeconds(0.5f);
         foreach (var i in _userInterface)

@@ -5,7 +5,8 @@ namespace TimeManagerEngine {
 
     /// <summary>
     /// Enemy that walks the path of its EnemyInfo, waiting at each point its delay. The one-shot points are walked only
-    /// on the first pass, the others over and over. Workers sent to demolish it stop it; when they finish, it dies.
+    /// on the first pass, the others over and over. It stuns the units it meets. Workers sent to demolish it stop it;
+    /// when they finish, it dies.
     /// </summary>
     public class Gremlin : BaseMoveableObject {
 
@@ -89,6 +90,30 @@ namespace TimeManagerEngine {
             }
             else if (!isInProgress && isHunted) {
                 Die();
+            }
+            else if (!isHunted) {
+                StunUnitMet();
+            }
+        }
+
+        // a unit that comes this near is stunned; the next one only after the cooldown (act_stun_delay)
+        private const float StunDistance = 30f;
+        private float stunCooldown;
+
+        private void StunUnitMet() {
+            stunCooldown -= wqGlobalSingletonBehaviour<AppTimer>.I.gameDTime;
+            if (stunCooldown > 0f) {
+                return;
+            }
+            foreach (var house in wqLocalSingletonBehaviour<ObjectsManager>.I.housesList) {
+                foreach (var unit in house.workers) {
+                    if (unit.gameObject.activeSelf && !unit.isStunned && Vector3.Distance(unit.transform.position, transform.position) < StunDistance) {
+                        unit.StopBeforeStun();
+                        unit.DoStun();
+                        stunCooldown = wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetStunCooldownTime();
+                        return;
+                    }
+                }
             }
         }
 

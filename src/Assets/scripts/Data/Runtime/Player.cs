@@ -190,6 +190,7 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 			if (Current.tutorialEnabled == value)
 				return;
 			Current.tutorialEnabled = value;
+			Save();
 			if (event_tutorial_enabled_changed != null)
 				event_tutorial_enabled_changed();
 		}

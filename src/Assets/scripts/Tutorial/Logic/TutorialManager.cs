@@ -60,6 +60,7 @@ namespace TimeManagerEngine
         }
 
         GameGUIManager.I.UIBlockerSetActive(false);
+        TimerPanel.I.PauseTimer = false;
       }
     }
 

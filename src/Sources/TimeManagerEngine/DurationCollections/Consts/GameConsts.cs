@@ -1202,7 +1202,7 @@ namespace TimeManagerEngine
                     }
                 case TaskType.gather_chest:
                     {
-                        return "goal_txt_goal58";
+                        return "goal_txt_goal89";
                     }
             }
 

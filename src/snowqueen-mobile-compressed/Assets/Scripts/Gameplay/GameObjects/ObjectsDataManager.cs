@@ -404,7 +404,7 @@ namespace TimeManagerEngine
                 {
                     rawValueString += "farm";
                 }
-				else if(GameConsts.IsResourceChest(obj))
+				else if(GameConsts.IsResourceChest(obj) || GameConsts.IsChest(obj))
 				{
                     rawValueString += "chest";
                     addTypeSuffix = false;
