@@ -41,7 +41,6 @@ namespace UnityEngine
         }
 
         public int fullPathHash { get { return fullPath; } }
-        public int shortNameHash { get { return shortName; } }
 
         /// <summary>The time in the state, 1 for each time through it.</summary>
         public float normalizedTime { get { return normalized; } }
@@ -142,11 +141,6 @@ namespace UnityEngine
 
         public void SetInteger(string name, int value) { integers[name] = value; }
 
-        public int GetInteger(string name)
-        {
-            int value;
-            return integers.TryGetValue(name, out value) ? value : 0;
-        }
 
         private float NormalizedTime()
         {

@@ -1,6 +1,6 @@
 // Stand-in for Unity's coroutine scheduler: a coroutine runs to its first yield at once, then resumes when what it
 // yielded is done: null or a number (next frame), WaitForSeconds (scaled time), WaitForEndOfFrame, WaitForFixedUpdate,
-// another Coroutine or IEnumerator (nested), or anything that waits (WWW, AsyncOperation, CustomYieldInstruction).
+// another Coroutine or IEnumerator (nested), or anything that waits (WWW, AsyncOperation).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -43,15 +43,6 @@ namespace UnityEngine
     public interface IWaitable
     {
         bool IsDone { get; }
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator, IWaitable
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-        bool IWaitable.IsDone { get { return !keepWaiting; } }
     }
 
     internal static class Coroutines

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Events.UnityEvent: the calls a scene sets up (target object and method name, kept and
-// re-pointed by Instantiate as Unity's serialized calls are) and listeners added in code; Invoke calls them all.
+// re-pointed by Instantiate as Unity's serialized calls are); Invoke calls them all.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -7,8 +7,6 @@ using System.Runtime.ExceptionServices;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     [Serializable]
     internal class PersistentCall
     {
@@ -20,7 +18,6 @@ namespace UnityEngine.Events
     public class UnityEvent
     {
         private List<PersistentCall> calls = new List<PersistentCall>();
-        private UnityAction listeners;
 
         /// <summary>For the host, as a scene's setup: Invoke calls the method of that name (no parameters, public
         /// or not) on target.</summary>
@@ -28,10 +25,6 @@ namespace UnityEngine.Events
         {
             calls.Add(new PersistentCall { target = target, methodName = methodName });
         }
-
-        public void AddListener(UnityAction call) { listeners += call; }
-
-        public void RemoveListener(UnityAction call) { listeners -= call; }
 
         public void Invoke()
         {
@@ -53,7 +46,6 @@ namespace UnityEngine.Events
                     ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 }
             }
-            listeners?.Invoke();
         }
 
         private static MethodInfo FindMethod(Type type, string name)

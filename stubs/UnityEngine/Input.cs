@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Input: no keyboard or mouse here, so the host presses keys and mouse buttons, and
-// GetKeyDown / GetMouseButtonDown are true during the one frame that follows the press.
+// Stand-in for UnityEngine.Input: no keyboard or mouse here, so the host presses keys, and GetKeyDown is true during
+// the one frame that follows the press; GetMouseButtonDown reads the mouse buttons as keys (Mouse0..), never pressed.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -23,10 +23,6 @@ namespace UnityEngine
 
         /// <summary>For the host: the key reads as pressed down during the next frame only.</summary>
         public static void PressKey(KeyCode key) { downFrames[key] = Time.frameCount + 1; }
-
-        /// <summary>For the host: the mouse button (0 left, 1 right, 2 middle) reads as pressed down during the
-        /// next frame only.</summary>
-        public static void PressMouseButton(int button) { PressKey(KeyCode.Mouse0 + button); }
 
         public static bool GetKeyDown(KeyCode key)
         {

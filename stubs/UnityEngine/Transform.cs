@@ -86,8 +86,6 @@ namespace UnityEngine
 
         public int childCount { get { return children.Count; } }
 
-        public Transform GetChild(int index) { return children[index]; }
-
         public Transform Find(string path)
         {
             Transform t = this;

@@ -1,0 +1,162 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using Host;
+using TimeManagerEngine;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The tutorials (Prefabs.Tutorials, on levels 2, 3, 7 to 10, 12 and 13), the tutorial button, and the hints in play:
+    // the info panel of a hovered object, the upgrade icon, the highlighting of what can be done, the S key's picture.
+    public class TutorialsTests
+    {
+        private const string Tutorial03 = "Managers/TutorialsManager/Tutorial03(Clone)/";
+
+        // A new profile that has reached the level plays it from the map, with the tutorial on or off.
+        private static Run Level(int level, bool tutorial = true)
+        {
+            var run = new Run();
+            run.Do("type NameInput Anna", "click NewPlayerPanel/ButtonOk");
+            Player.I.MaxAvailableLevel = Player.I.CurrentLevel = level;
+            for (int i = 0; i < Player.I.comicsShowed.Length; i++) Player.I.comicsShowed[i] = 1;
+            Player.I.TutorialEnabled = tutorial;
+            run.Do("click ButtonPlay", "wait 5", "click ButtonPlay", "wait 9", "click StartPanel/ButtonOk", "wait 2",
+                "click StartMessage/ButtonOk");
+            return run;
+        }
+
+        private static bool Blocked { get { return GameHost.Find("GUI/UIBlocker") != null; } }
+
+        private static int Count(string text, string part)
+        {
+            return Regex.Matches(text, Regex.Escape(part)).Count;
+        }
+
+        // Level 3: food at (-100, 80) (Obstacle#1) and (100, -120) (#2), wood; one worker.
+        [Fact]
+        public void TheLevelsTutorialStartsWithTheClockItsButtonsPassTheClickOnAndItEndsWhenItsStepsAreDone()
+        {
+            using (var run = Level(3))
+            {
+                Assert.Contains(Tutorial03 + "Step1/Tip: \"Click the food: your worker goes for it.\"", run.Screen);
+                Assert.True(Blocked);
+                Assert.True(TimerPanel.I.PauseTimer);
+
+                run.Do("click Step1/ButtonFood", "wait 1");
+                Assert.Contains(Tutorial03 + "Step2/Tip", run.Screen);
+                Assert.DoesNotContain("Step1", run.Screen);
+                Assert.Contains("Worker(Clone)/Model", run.Screen);
+                Assert.Equal(0f, AppTimer.I.gameTimeScale);
+
+                run.Do("click Step2/ButtonFood");
+                Assert.Equal(2, Count(run.Screen, "Checkmark(Clone): [checkmark]"));
+                run.Do("click Step3/ButtonFood");
+                Assert.Equal(1, Count(run.Screen, "Checkmark(Clone): [checkmark]"));
+                Assert.DoesNotContain("Tutorial03(Clone)", run.Screen);
+                Assert.False(Blocked);
+                Assert.False(TimerPanel.I.PauseTimer);
+                Assert.Equal(1f, AppTimer.I.gameTimeScale);
+            }
+        }
+
+        [Fact]
+        public void TheTutorialButtonAsksThenTurnsTheTutorialOffOrOnAgainWithTheLevelAndTheChoiceIsKept()
+        {
+            string folder;
+            using (var run = Level(3))
+            {
+                run.Do("click ButtonTutorial");
+                Assert.Contains("ConfirmPanel/Body: \"Turn the tutorial off?\"", run.Screen);
+                run.Do("click ButtonYes", "wait 1");
+                Assert.DoesNotContain("Tutorial03(Clone)", run.Screen);
+                Assert.Contains("GUI/ButtonTutorial/Caption: \"Tutorial on\"", run.Screen);
+                Assert.False(Blocked);
+                Assert.False(TimerPanel.I.PauseTimer);
+                folder = run.DataFolder;
+            }
+            using (var run = new Run(folder))
+            {
+                Assert.False(Player.I.TutorialEnabled);
+                run.Do("click ButtonPlay", "wait 5", "click ButtonPlay", "wait 9", "click StartPanel/ButtonOk", "wait 2",
+                    "click StartMessage/ButtonOk", "click ButtonTutorial");
+                Assert.Contains("ConfirmPanel/Body: \"Turn the tutorial on? The level starts again.\"", run.Screen);
+                run.Do("click ButtonYes", "wait 3", "click StartPanel/ButtonOk", "wait 2", "click StartMessage/ButtonOk");
+                Assert.Contains(Tutorial03 + "Step1/Tip", run.Screen);
+                Assert.Contains("GUI/ButtonTutorial/Caption: \"Tutorial off\"", run.Screen);
+            }
+        }
+
+        // Level 1: food (Obstacle#1, #2), the stone (#3: a worker and 1 food to clear; gives 1 stone); no food at first.
+        [Fact]
+        public void AnObjectHoveredForHalfASecondShowsWhatItNeedsInRedWhenTooLittleFollowsTheResourcesAndHides()
+        {
+            using (var run = Level(1))
+            {
+                run.Do("hover Obstacle(Clone)#3", "wait 0.3");
+                Assert.DoesNotContain("InfoPanel", run.Screen);
+                run.Do("wait 0.3");
+                string screen = run.Screen;
+                Assert.Contains("InfoPanels/InfoPanel2/Title: \"Stones\"", screen);
+                Assert.Contains("InfoPanel2/Need/Icon2: [resurses_food_1]", screen);
+                Assert.Contains("InfoPanel2/Give/Value: \"1\"", screen);
+                tk2dTextMesh food = GameHost.Find("InfoPanel2/Need/Value2").GetComponent<tk2dTextMesh>();
+                Assert.Equal(Color.red, food.color);
+
+                run.Do("click Obstacle(Clone)#1", "wait 12");
+                Assert.Contains("GUI/ResourcesPanel/Food: \"3\"", run.Screen);
+                Assert.Equal(Color.white, food.color);
+                run.Do("unhover Obstacle(Clone)#3");
+                Assert.DoesNotContain("InfoPanel", run.Screen);
+            }
+        }
+
+        // Level 9: the house may grow to a big house (5 food, 10 wood, 5 stone); 7 wood at first, wood (Obstacle#4) gives 3.
+        [Fact]
+        public void TheUpgradeIconSaysWhetherThereIsEnoughForTheUpgradeAsTheResourcesChange()
+        {
+            using (var run = Level(9, false))
+            {
+                Assert.Contains("House01(Clone)/UpgradeIcon: [building_not_enough_resources_to_upgrade]", run.Screen);
+                run.Do("click Obstacle(Clone)#4", "wait 12");
+                Assert.Contains("GUI/ResourcesPanel/Wood: \"10\"", run.Screen);
+                Assert.Contains("House01(Clone)/UpgradeIcon: [building_enough_resources_to_upgrade]", run.Screen);
+            }
+        }
+
+        // Level 1: only the two food can be taken now (the stone needs food, the wood lies behind it, the house place
+        // needs 5 wood). The highlighter looks every 15 seconds from the level's start; a pulse lasts 3.6 seconds.
+        [Fact]
+        public void EveryFifteenSecondsWhatCanBeDoneIsHighlighted()
+        {
+            using (var run = Level(1))
+            {
+                var seen = new float[5];
+                for (int i = 0; i < 30; i++)
+                {
+                    run.Do("wait 0.5");
+                    for (int k = 0; k < 5; k++)
+                        seen[k] += GameHost.Find("highlightElement#" + (k + 1)).GetComponent<tk2dSprite>().color.a;
+                }
+                Assert.True(seen[0] > 0f && seen[1] > 0f);
+                Assert.Equal(new[] { 0f, 0f, 0f }, new[] { seen[2], seen[3], seen[4] });
+            }
+        }
+
+        [Fact]
+        public void TheSKeyHidesTheInterfaceWritesAPictureOfTheLevelAndShowsTheInterfaceAgain()
+        {
+            using (var run = Level(1))
+            {
+                run.Do("key S");
+                Assert.DoesNotContain("GUI/", run.Screen);
+                Assert.Contains("ObjectsManager/House01(Clone): [house01]", run.Screen);
+                run.Do("wait 1");
+                Assert.Contains("GUI/ResourcesPanel/Food", run.Screen);
+                byte[] png = File.ReadAllBytes(Path.Combine(run.DataFolder, "1.png"));
+                Assert.Equal(0x89, png[0]);
+                Assert.Equal((byte)'P', png[1]);
+            }
+        }
+    }
+}
