@@ -145,6 +145,11 @@ namespace Game.Tests
                 Assert.Contains("GUI/ResourcesPanel/Food: \"7\"", run.Screen);
                 Assert.Contains("GUI/ResourcesPanel/Gem: \"1\"", run.Screen);
                 Assert.DoesNotContain("Gather gems", run.Screen);
+
+                // a second trade, with just the food it takes
+                run.Do("click Hall(Clone)", "wait 15");
+                Assert.Contains("GUI/ResourcesPanel/Food: \"2\"", run.Screen);
+                Assert.Contains("GUI/ResourcesPanel/Gem: \"2\"", run.Screen);
             }
         }
 

@@ -167,7 +167,10 @@ namespace Game.Tests
         {
             using (var run = Level(17))
             {
-                run.Do("click Troll(Clone)", "click Sleepyhead(Clone)", "click Kraken(Clone)", "wait 11.5");
+                string said = run.Do("click Troll(Clone)", "click Sleepyhead(Clone)", "click Kraken(Clone)", "wait 6.5");
+                Assert.Contains("play sound_druid_cast", said);
+                Assert.True(GameHost.Find("Troll(Clone)/Model").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Death"));
+                run.Do("wait 5");
                 string screen = run.Screen;
                 Assert.DoesNotContain("Troll(Clone)", screen);
                 Assert.DoesNotContain("Kraken(Clone)/Model", screen);

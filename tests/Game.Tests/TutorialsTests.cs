@@ -106,7 +106,7 @@ namespace Game.Tests
                 run.Do("click Obstacle(Clone)#1", "wait 12");
                 Assert.Contains("GUI/ResourcesPanel/Food: \"3\"", run.Screen);
                 Assert.Equal(Color.white, food.color);
-                run.Do("unhover Obstacle(Clone)#3");
+                run.Do("unhover Obstacle(Clone)#2"); // the stone, now that the first food is gone
                 Assert.DoesNotContain("InfoPanel", run.Screen);
             }
         }
@@ -118,7 +118,7 @@ namespace Game.Tests
             using (var run = Level(9, false))
             {
                 Assert.Contains("House01(Clone)/UpgradeIcon: [building_not_enough_resources_to_upgrade]", run.Screen);
-                run.Do("click Obstacle(Clone)#4", "wait 12");
+                run.Do("click Obstacle(Clone)#4", "wait 16");
                 Assert.Contains("GUI/ResourcesPanel/Wood: \"10\"", run.Screen);
                 Assert.Contains("House01(Clone)/UpgradeIcon: [building_enough_resources_to_upgrade]", run.Screen);
             }

@@ -252,9 +252,12 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 		AddResources(amount);
 	}
 
+	/// <summary>
+	/// The player pays; the callers have made sure the resources are enough.
+	/// </summary>
 	public void DecreaseResources(ResourcesAmount amount, BaseMapObject obj = null)
 	{
-		resourcesHave.DecreaseResources(amount);
+		resourcesHave.DecreaseResources(amount, true);
 		if (event_resourcesAmountChanged != null)
 			event_resourcesAmountChanged(resourcesHave);
 	}
