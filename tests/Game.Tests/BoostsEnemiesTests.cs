@@ -53,6 +53,8 @@ namespace Game.Tests
                 Assert.Equal(0, Count(run.Screen, "ObjectsManager/Obstacle(Clone): [obst_stone01]"));
                 Assert.Equal(1, Player.I.achievements[(int)AchievementType.Bulldozer]);
                 Assert.Equal(1, Player.I.achievements[(int)AchievementType.Digger]);
+                run.Do("click ResourceChest(Clone)", "wait 8");
+                Assert.Contains("ResourceChest(Clone): [ClosedChest]", run.Screen); // dug in half the 10 s
             }
         }
 

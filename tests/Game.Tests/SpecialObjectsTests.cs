@@ -190,7 +190,7 @@ namespace Game.Tests
         {
             using (var run = Level(11))
             {
-                run.Do("click ResourceChest(Clone)", "wait 7");
+                run.Do("click ResourceChest(Clone)", "wait 13");
                 Assert.Contains("ObjectsManager/ResourceChest(Clone): [ClosedChest]", run.Screen);
                 run.Do("click ResourceChest(Clone)", "wait 7");
                 string screen = run.Screen;
