@@ -1,29 +1,12 @@
 using System.Linq;
 using TimeManagerEngine;
 using Xunit;
+using static Game.Tests.Run;
 
 namespace Game.Tests
 {
     public class BoostsEnemiesTests
     {
-        // A new profile, with the levels up to this one open and without the tutorial, plays it from the map.
-        private static Run Level(int level)
-        {
-            var run = new Run();
-            run.Do("type NameInput Anna", "click NewPlayerPanel/ButtonOk");
-            Player.I.MaxAvailableLevel = Player.I.CurrentLevel = level;
-            for (int i = 0; i < Player.I.comicsShowed.Length; i++) Player.I.comicsShowed[i] = 1;
-            Player.I.TutorialEnabled = false;
-            run.Do("click ButtonPlay", "wait 5", "click ButtonPlay", "wait 9", "click StartPanel/ButtonOk", "wait 2",
-                "click StartMessage/ButtonOk");
-            return run;
-        }
-
-        private static int Count(string screen, string line)
-        {
-            return screen.Split('\n').Count(l => l.TrimEnd() == line);
-        }
-
         // Level 18: all four boosts; a mill, two stones, food behind one of them; one worker.
         [Fact]
         public void ABoostIsUsedWhenReadyWorksItsTimeCoolsDownAndIsReadyAgain()

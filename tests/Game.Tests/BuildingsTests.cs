@@ -2,6 +2,7 @@ using Host;
 using TimeManagerEngine;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Run;
 
 namespace Game.Tests
 {
@@ -14,21 +15,6 @@ namespace Game.Tests
         // (#2, 15 s), the hall (5 food for 1 gem). Start: 12 food, 6 wood. Tasks: restore a farm, 1 gem, 15 food.
         // Level 6: House02, places for a wizard's house (#1), a fire station (#2, up to 02), a humorist's house (#3) and
         // a mine (#4, built by a wizard) and a sawmill (#5). Start: 5 food, 40 wood, 20 stone, 2 gems.
-        private static Run Level(int level)
-        {
-            var run = new Run();
-            run.Do("type NameInput Anna", "click NewPlayerPanel/ButtonOk");
-            Player.I.MaxAvailableLevel = level;
-            Player.I.CurrentLevel = level;
-            run.Do("click ButtonPlay", "wait 4.5", "click ButtonPlay", "wait 9", "click StartPanel/ButtonOk", "wait 2",
-                "click StartMessage/ButtonOk");
-            return run;
-        }
-
-        private static int Count(string screen, string line)
-        {
-            return System.Linq.Enumerable.Count(screen.Split('\n'), l => l.TrimEnd() == line);
-        }
 
         [Fact]
         public void WorkersBuildWhatThePlacesNameAndANewHouseBringsItsWorker()

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Game.Tests.Run;
 
 namespace Game.Tests
 {
@@ -16,11 +17,6 @@ namespace Game.Tests
             run.Do(Run.ThroughComics);
             run.Do("click ButtonPlay", "wait 9", "click StartPanel/ButtonOk", "wait 2", "click StartMessage/ButtonOk");
             return run;
-        }
-
-        private static int Count(string screen, string line)
-        {
-            return screen.Split('\n').Count(l => l.TrimEnd() == line);
         }
 
         [Fact]

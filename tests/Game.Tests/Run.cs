@@ -42,6 +42,26 @@ namespace Game.Tests
 
         public string Screen { get { return GameHost.Screen(); } }
 
+        /// <summary>A new profile that has reached the level plays it from the map, tutorials on or off, until its
+        /// game time runs.</summary>
+        public static Run Level(int level, bool tutorial = false)
+        {
+            var run = new Run();
+            run.Do("type NameInput Anna", "click NewPlayerPanel/ButtonOk");
+            Player.I.MaxAvailableLevel = Player.I.CurrentLevel = level;
+            Player.I.comicsShowed[0] = 1;
+            Player.I.TutorialEnabled = tutorial;
+            run.Do("click ButtonPlay", "wait 5", "click ButtonPlay", "wait 9", "click StartPanel/ButtonOk", "wait 2",
+                "click StartMessage/ButtonOk");
+            return run;
+        }
+
+        /// <summary>How many lines of the screen are that line.</summary>
+        public static int Count(string screen, string line)
+        {
+            return System.Linq.Enumerable.Count(screen.Split('\n'), l => l.TrimEnd() == line);
+        }
+
         public string Output { get { return output.ToString(); } }
 
         public void Dispose()

@@ -4,22 +4,13 @@ using Host;
 using TimeManagerEngine;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Run;
 
 namespace Game.Tests
 {
     // Levels 11 and 14 to 17 (Levels/level_NN.txt), played from the map as a player who has reached them.
     public class SpecialObjectsTests
     {
-        private static Run Level(int level)
-        {
-            var run = new Run();
-            run.Do("type NameInput Anna", "click NewPlayerPanel/ButtonOk");
-            Player.I.MaxAvailableLevel = level;
-            Player.I.CurrentLevel = level;
-            run.Do("click ButtonPlay", "wait 4.5", "click ButtonPlay", "wait 9", "click StartPanel/ButtonOk", "wait 2", "click StartMessage/ButtonOk");
-            return run;
-        }
-
         private static string Tasks()
         {
             return string.Join(",", TaskManager.I.taskHaveAmount);

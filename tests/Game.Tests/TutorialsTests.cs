@@ -4,6 +4,7 @@ using Host;
 using TimeManagerEngine;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Run;
 
 namespace Game.Tests
 {
@@ -12,19 +13,6 @@ namespace Game.Tests
     public class TutorialsTests
     {
         private const string Tutorial03 = "Managers/TutorialsManager/Tutorial03(Clone)/";
-
-        // A new profile that has reached the level plays it from the map, with the tutorial on or off.
-        private static Run Level(int level, bool tutorial = true)
-        {
-            var run = new Run();
-            run.Do("type NameInput Anna", "click NewPlayerPanel/ButtonOk");
-            Player.I.MaxAvailableLevel = Player.I.CurrentLevel = level;
-            for (int i = 0; i < Player.I.comicsShowed.Length; i++) Player.I.comicsShowed[i] = 1;
-            Player.I.TutorialEnabled = tutorial;
-            run.Do("click ButtonPlay", "wait 5", "click ButtonPlay", "wait 9", "click StartPanel/ButtonOk", "wait 2",
-                "click StartMessage/ButtonOk");
-            return run;
-        }
 
         private static bool Blocked { get { return GameHost.Find("GUI/UIBlocker") != null; } }
 
@@ -37,7 +25,7 @@ namespace Game.Tests
         [Fact]
         public void TheLevelsTutorialStartsWithTheClockItsButtonsPassTheClickOnAndItEndsWhenItsStepsAreDone()
         {
-            using (var run = Level(3))
+            using (var run = Level(3, true))
             {
                 Assert.Contains(Tutorial03 + "Step1/Tip: \"Click the food: your worker goes for it.\"", run.Screen);
                 Assert.True(Blocked);
@@ -64,7 +52,7 @@ namespace Game.Tests
         public void TheTutorialButtonAsksThenTurnsTheTutorialOffOrOnAgainWithTheLevelAndTheChoiceIsKept()
         {
             string folder;
-            using (var run = Level(3))
+            using (var run = Level(3, true))
             {
                 run.Do("click ButtonTutorial");
                 Assert.Contains("ConfirmPanel/Body: \"Turn the tutorial off?\"", run.Screen);
@@ -91,7 +79,7 @@ namespace Game.Tests
         [Fact]
         public void AnObjectHoveredForHalfASecondShowsWhatItNeedsInRedWhenTooLittleFollowsTheResourcesAndHides()
         {
-            using (var run = Level(1))
+            using (var run = Level(1, true))
             {
                 run.Do("hover Obstacle(Clone)#3", "wait 0.3");
                 Assert.DoesNotContain("InfoPanel", run.Screen);
@@ -129,7 +117,7 @@ namespace Game.Tests
         [Fact]
         public void EveryFifteenSecondsWhatCanBeDoneIsHighlighted()
         {
-            using (var run = Level(1))
+            using (var run = Level(1, true))
             {
                 var seen = new float[5];
                 for (int i = 0; i < 30; i++)
@@ -146,7 +134,7 @@ namespace Game.Tests
         [Fact]
         public void TheSKeyHidesTheInterfaceWritesAPictureOfTheLevelAndShowsTheInterfaceAgain()
         {
-            using (var run = Level(1))
+            using (var run = Level(1, true))
             {
                 run.Do("key S");
                 Assert.DoesNotContain("GUI/", run.Screen);

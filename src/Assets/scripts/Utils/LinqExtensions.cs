@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace TimeManagerEngine
 {
-	// Extensions over sequences for the game's code. Being in the namespace TimeManagerEngine, they are found
-	// before System.Linq's by the code in this namespace; internal, so the host and tests see only System.Linq.
+	// Extensions over sequences for the game's code: Do, SortBy, and the LINQ calls of the files that don't import
+	// System.Linq, handed on to it. Being in the namespace TimeManagerEngine, they are found before System.Linq's by
+	// the code in this namespace; internal, so the host and tests see only System.Linq.
 	internal static class LinqExtensions
 	{
 		// Calls the action for each element.
@@ -35,67 +37,12 @@ namespace TimeManagerEngine
 			return list;
 		}
 
-		public static IEnumerable<T> Where<T>(this IEnumerable<T> source, Func<T, bool> predicate)
-		{
-			foreach (T item in source)
-			{
-				if (predicate(item))
-					yield return item;
-			}
-		}
-
-		public static T FirstOrDefault<T>(this IEnumerable<T> source)
-		{
-			foreach (T item in source)
-			{
-				return item;
-			}
-			return default(T);
-		}
-
-		public static T FirstOrDefault<T>(this IEnumerable<T> source, Func<T, bool> predicate)
-		{
-			foreach (T item in source)
-			{
-				if (predicate(item))
-					return item;
-			}
-			return default(T);
-		}
-
-		public static bool Any<T>(this IEnumerable<T> source)
-		{
-			foreach (T item in source)
-			{
-				return true;
-			}
-			return false;
-		}
-
-		public static bool Any<T>(this IEnumerable<T> source, Func<T, bool> predicate)
-		{
-			foreach (T item in source)
-			{
-				if (predicate(item))
-					return true;
-			}
-			return false;
-		}
-
-		public static int Count<T>(this IEnumerable<T> source, Func<T, bool> predicate)
-		{
-			int count = 0;
-			foreach (T item in source)
-			{
-				if (predicate(item))
-					count++;
-			}
-			return count;
-		}
-
-		public static List<T> ToList<T>(this IEnumerable<T> source)
-		{
-			return new List<T>(source);
-		}
+		public static IEnumerable<T> Where<T>(this IEnumerable<T> source, Func<T, bool> predicate) { return Enumerable.Where(source, predicate); }
+		public static T FirstOrDefault<T>(this IEnumerable<T> source) { return Enumerable.FirstOrDefault(source); }
+		public static T FirstOrDefault<T>(this IEnumerable<T> source, Func<T, bool> predicate) { return Enumerable.FirstOrDefault(source, predicate); }
+		public static bool Any<T>(this IEnumerable<T> source) { return Enumerable.Any(source); }
+		public static bool Any<T>(this IEnumerable<T> source, Func<T, bool> predicate) { return Enumerable.Any(source, predicate); }
+		public static int Count<T>(this IEnumerable<T> source, Func<T, bool> predicate) { return Enumerable.Count(source, predicate); }
+		public static List<T> ToList<T>(this IEnumerable<T> source) { return Enumerable.ToList(source); }
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json;
 using TimeManagerEngine;
 using UnityEngine;
@@ -21,7 +22,7 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 		public int currentLevel = 1;
 		public int currentMode;
 		public bool tutorialEnabled = true;
-		public int[] levelStars = NewArray(LEVELS_COUNT, -1);
+		public int[] levelStars = Enumerable.Repeat(-1, LEVELS_COUNT).ToArray();
 		public int[] comicsShowed = new int[7];
 		public int[] achievements = new int[Enum.GetValues(typeof(AchievementType)).Length];
 		public int[] trophies = new int[(int)TrophyType.Max];
@@ -59,15 +60,6 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 	public int currStarsAmount;
 
 	private readonly ResourcesAmount resourcesHave = new ResourcesAmount();
-
-
-	private static int[] NewArray(int length, int value)
-	{
-		int[] array = new int[length];
-		for (int i = 0; i < length; i++)
-			array[i] = value;
-		return array;
-	}
 
 	private SaveData Data
 	{
