@@ -10,7 +10,7 @@ namespace TimeManagerEngine
 		public GameObject							effect_stun;
 		public GameObject							effect_speedBoost;
 		public GameObject							effect_slowDown;
-		public ResourceType							unitType = (ResourceType)(-1);
+		public ResourceType							unitType = ResourceType.Res_MaxIndex;
 
 		protected List<GameObject>					animationRelatedObjects = new List<GameObject>();
 		

@@ -59,6 +59,7 @@ public enum ObjectType
 	Obj_Portal = 61,
 	
 	Obj_Altar = 62,
+	Obst_Convert = 63,
     //障礙物
 	//道路障礙物
 	Obst_Bees = 53,

@@ -125,7 +125,7 @@ namespace TimeManagerEngine
 		public virtual void Init(ObjectType objType)
 		{
 			objectType = objType;
-			if (objType == (ObjectType)63) // Obst_Convert, a type ObjectType lacks: 63 is a free value
+			if (objType == ObjectType.Obst_Convert)
 			{
 				GetComponent<Renderer>().enabled = false;
 			}
