@@ -1,4 +1,4 @@
-// The CRC-32 checksum (the one zip and PNG use), as Unity's Animator.StringToHash computes it; also used for the
+// Stand-in for what Unity computes with CRC-32 (the checksum zip and PNG use): Animator.StringToHash, and the
 // chunks of the PNG files Texture2D writes.
 namespace UnityEngine
 {
