@@ -68,6 +68,7 @@ namespace Game.Tests
 
                 run.Do("click Obstacle(Clone)#1", "click Obstacle(Clone)#2");
                 Assert.Contains("GUI/ResourcesPanel/Food: \"2\"", run.Screen);
+                Assert.Contains("EffectFallDownResource(Clone)/Value: \"-1\"", run.Screen);
                 Assert.Equal(2, Regex.Matches(run.Screen, @"Checkmark\(Clone\): ").Count);
                 run.Do("click Obstacle(Clone)#2");
                 Assert.Contains("GUI/ResourcesPanel/Food: \"3\"", run.Screen);

@@ -232,26 +232,40 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 		get { return resourcesHave; }
 	}
 
+	/// <summary>
+	/// The resources come in; from an object, they fly up from it.
+	/// </summary>
 	public void AddResources(ResourcesAmount amount, BaseObject obj = null)
 	{
 		resourcesHave.AddResources(amount);
 		if (event_resourcesAmountChanged != null)
 			event_resourcesAmountChanged(resourcesHave);
+		if (obj != null)
+			ShowResources(amount, obj.transform.position, EffectType.kEffect_FlyUpResources);
 	}
 
 	public void AddResources(ResourcesAmount amount, Vector3 position)
 	{
 		AddResources(amount);
+		ShowResources(amount, position, EffectType.kEffect_FlyUpResources);
 	}
 
 	/// <summary>
-	/// The player pays; the callers have made sure the resources are enough.
+	/// The player pays; the callers have made sure the resources are enough. Paid for an object, they fall down on it.
 	/// </summary>
 	public void DecreaseResources(ResourcesAmount amount, BaseMapObject obj = null)
 	{
 		resourcesHave.DecreaseResources(amount, true);
 		if (event_resourcesAmountChanged != null)
 			event_resourcesAmountChanged(resourcesHave);
+		if (obj != null)
+			ShowResources(amount, obj.transform.position, EffectType.kEffect_FallDownResource);
+	}
+
+	private static void ShowResources(ResourcesAmount amount, Vector3 position, EffectType type)
+	{
+		if (amount.haveResources)
+			((EffectResourcesGroup)EffectManager.I.CreateEffect(EffectType.kEffect_ResourceGroup, false)).Play(amount, position, type);
 	}
 
 	#endregion
