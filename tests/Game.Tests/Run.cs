@@ -29,6 +29,7 @@ namespace Game.Tests
             DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N"));
             Application.persistentDataPath = DataFolder;
             Console.SetOut(output);
+            UnityEngine.Random.InitState(1);
             Host = GameHost.Start();
         }
 
