@@ -87,30 +87,32 @@ namespace Game.Tests
             }
         }
 
-        // Level 19: five enemy chests, one after another; each gives its loot once (a map piece: five of them make the
-        // counted achievement Cartographer); a house with three workers. Task: 4 gems (two loots).
+        // Level 19: five enemy chests, one after another; each gives its loot once (2 gems, act_production_chest); a
+        // house with three workers. Task: 4 gems (two loots).
         [Fact]
         public void EnemyChestsGoOnceTheirLootIsTakenAndAchievementsAreToastedSavedListedAndShownInTheMenu()
         {
             string folder;
             using (var run = Level(19))
             {
-                Assert.Contains("play sound_achievement_earn", run.Do("wait 17"));
+                Assert.DoesNotContain("play sound_achievement_earn", run.Do("wait 17", "hover EnemyChest(Clone)/Obstacle(Clone)#1", "wait 1"));
                 string screen = run.Screen;
-                Assert.Equal(5, Count(screen, "EnemyChest(Clone)/Obstacle(Clone): [res_map]"));
-                Assert.Contains("GUI/AchievementPanel/Icon: [cartographer]", screen);
-                run.Do("click EnemyChest(Clone)/Obstacle(Clone)#1", "click EnemyChest(Clone)/Obstacle(Clone)#2", "wait 14");
+                Assert.Equal(5, Count(screen, "EnemyChest(Clone)/Obstacle(Clone): [res_gem]"));
+                Assert.Contains("InfoPanel1/Title: \"Gems\"", screen);
+                Assert.Contains("InfoPanel1/Give/Value: \"2\"", screen);
+                run.Do("unhover EnemyChest(Clone)/Obstacle(Clone)#1", "click EnemyChest(Clone)/Obstacle(Clone)#1", "click EnemyChest(Clone)/Obstacle(Clone)#2", "wait 14");
                 screen = run.Screen;
                 Assert.Equal(3, Count(screen, "EnemyChest(Clone): [enemy_chest]"));
-                Assert.Contains("Windows/FinishPanel/Achievements/Achievement1: [cartographer]", screen);
-                Assert.Contains("Windows/FinishPanel/Achievements/Achievement2: [tempered]", screen);
+                Assert.Contains("GUI/ResourcesPanel/Food: \"0\"", screen);
+                Assert.Contains("Windows/FinishPanel/Achievements/Achievement1: [tempered]", screen);
+                Assert.DoesNotContain("Achievement2", screen);
                 Assert.DoesNotContain("FinishPanel/Trophy", screen);
                 folder = run.DataFolder;
             }
             using (var run = new Run(folder))
             {
                 run.Do("click ButtonAchievements");
-                Assert.Contains("Achievements/Cartographer: [cartographer]\n", run.Screen);
+                Assert.Contains("Achievements/Cartographer: [cartographer_dis]\n", run.Screen);
                 Assert.Contains("Achievements/Tempered: [tempered]\n", run.Screen);
             }
         }

@@ -91,6 +91,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SettingsDeclineAfterAMuteKeepsItMutedAndUnmuteGivesBackTheVolumeItHad()
+        {
+            using (var run = WithPlayer())
+            {
+                run.Do("click ButtonSettings", "slide SliderMusic 0.5", "click ButtonMusic", "click SettingsPanel/ButtonOk");
+                run.Do("click ButtonSettings", "slide SliderMusic 0.7", "click ButtonDecline", "click ButtonSettings");
+                Assert.Contains("ButtonMusic/Icon: [icon_music] disabled", run.Screen);
+                Assert.Contains("SliderMusic: 0.00", run.Screen);
+                Assert.Contains("volume music_main_menu 0.40", run.Do("click ButtonMusic"));
+            }
+        }
+
+        [Fact]
         public void ModeTogglesAreOneChoiceThatSettingsOkKeeps()
         {
             string folder;

@@ -1,3 +1,4 @@
+using TimeManagerEngine;
 using UnityEngine;
 using Xunit;
 
@@ -57,6 +58,20 @@ namespace Game.Tests
                 run.Do("wait 6");
                 Assert.Contains("scene Game_temp", run.Screen);
                 Assert.Equal(1, Player.I.CurrentLevel);
+            }
+        }
+
+        [Fact]
+        public void AfterTheLastShippedLevelItStaysCurrentOnTheMapAndPlayReplaysIt()
+        {
+            using (var run = Run.Level(20))
+            {
+                Object.FindObjectOfType<TaskManager>().Edt_ForceWin();
+                run.Do("wait 6", "click ButtonContinue", "wait 7");
+                Assert.Contains("Levels/Level20/Flag: [flag]", run.Screen);
+                run.Do("click ButtonPlay", "wait 9");
+                Assert.Contains("GUI/TimerPanel/Level: \"Level 20\"", run.Screen);
+                Assert.Equal(20, Player.I.MaxAvailableLevel);
             }
         }
     }

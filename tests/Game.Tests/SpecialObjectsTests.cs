@@ -8,7 +8,7 @@ using static Game.Tests.Run;
 
 namespace Game.Tests
 {
-    // Levels 11 and 14 to 17 (Levels/level_NN.txt), played from the map as a player who has reached them.
+    // Levels 8, 11 and 14 to 17 (Levels/level_NN.txt), played from the map as a player who has reached them.
     public class SpecialObjectsTests
     {
         private static string Tasks()
@@ -64,6 +64,7 @@ namespace Game.Tests
                 Assert.Contains("ObjectsManager/DeadTree(Clone): [garden_tress_2]", screen);
                 Assert.Contains("DeadTree(Clone)/Flowers: [garden_tress_flowers]", screen);
                 Assert.Contains("ObjectsManager/Stoneheadge(Clone): [stoneheadge]", screen);
+                Assert.Equal(1, Player.I.achievements[(int)AchievementType.Architect]);
                 Assert.Equal("1,0,1,1,0,0", Tasks());
 
                 run.Do("click MagicTree(Clone)", "click FishNet(Clone)", "click Wharf(Clone)", "wait 12");
@@ -95,6 +96,7 @@ namespace Game.Tests
                 run.Do("wait 11");
                 Assert.Contains("ObjectsManager/GardenTree(Clone): [garden_tree]", run.Screen);
                 Assert.Contains("GardenTree(Clone)/Obstacle(Clone): [res_food]", run.Screen);
+                Assert.Equal(1, Player.I.achievements[(int)AchievementType.Gardener]);
 
                 run.Do("click GardenTree(Clone)/Obstacle(Clone)", "wait 15");
                 Assert.DoesNotContain("GardenTree(Clone)/Obstacle(Clone)", run.Screen);
@@ -191,6 +193,20 @@ namespace Game.Tests
 
                 run.Do("click ResourceChest(Clone)/Obstacle(Clone)", "wait 8");
                 Assert.Contains("GUI/ResourcesPanel/Food: \"7\"", run.Screen);
+            }
+        }
+
+        // Level 8: the artifact chest, whose loot is a map piece; one worker.
+        [Fact]
+        public void TheFirstChestOpenedAndTheFirstMapPieceEarnTheirCountedAchievements()
+        {
+            using (var run = Level(8))
+            {
+                run.Do("click ResourceChest(Clone)", "wait 16", "click ResourceChest(Clone)", "wait 11");
+                Assert.Contains("ResourceChest(Clone)/Obstacle(Clone): [res_map]", run.Screen);
+                Assert.Contains("GUI/AchievementPanel/Icon: [treasure_hunter]", run.Screen);
+                Assert.Equal(1, Player.I.achievements[(int)AchievementType.TreasureHunter]);
+                Assert.Equal(1, Player.I.achievements[(int)AchievementType.Cartographer]);
             }
         }
 

@@ -10,11 +10,12 @@ namespace TimeManagerEngine
 		public bool Taked;
 
 		/// <summary>
-		/// How many times it takes.
+		/// How many times it takes: once, as the texts say and the shipped levels hold (one stone circle, one map piece,
+		/// one garden tree, three chests).
 		/// </summary>
 		public static int Goal(AchievementType type)
 		{
-			return type == AchievementType.Architect ? 3 : 5;
+			return 1;
 		}
 	}
 }

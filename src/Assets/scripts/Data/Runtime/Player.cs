@@ -81,6 +81,14 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 		}
 	}
 
+	/// <summary>
+	/// The last level that ships: as many as the level files in StreamingAssets/Levels.
+	/// </summary>
+	private static int LastLevel
+	{
+		get { return Directory.GetFiles(Path.Combine(Application.streamingAssetsPath, "Levels"), "level_*.txt").Length; }
+	}
+
 	private static string SavePath
 	{
 		get { return Path.Combine(Application.persistentDataPath, SAVE_FILE_NAME); }
@@ -149,13 +157,13 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 	public int MaxAvailableLevel
 	{
 		get { return Current.maxAvailableLevel; }
-		set { Current.maxAvailableLevel = Mathf.Clamp(Mathf.Max(Current.maxAvailableLevel, value), 1, LEVELS_COUNT); }
+		set { Current.maxAvailableLevel = Mathf.Clamp(Mathf.Max(Current.maxAvailableLevel, value), 1, LastLevel); }
 	}
 
 	public int CurrentLevel
 	{
 		get { return Current.currentLevel; }
-		set { Current.currentLevel = value; }
+		set { Current.currentLevel = Mathf.Min(value, LastLevel); }
 	}
 
 	public int[] levelStars
@@ -278,8 +286,7 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 		set
 		{
 			data.soundVolume = Mathf.Clamp(value, 0, 100);
-			if (value > 0)
-				data.isMuteSound = false;
+			data.isMuteSound = data.soundVolume == 0;
 		}
 	}
 
@@ -289,15 +296,14 @@ public class Player : wqGlobalSingletonBehaviour<Player>
 		set
 		{
 			data.musicVolume = Mathf.Clamp(value, 0, 100);
-			if (value > 0)
-				data.isMuteMusic = false;
+			data.isMuteMusic = data.musicVolume == 0;
 			if (event_music_volume_changed != null)
 				event_music_volume_changed();
 		}
 	}
 
 	/// <summary>
-	/// Muting silences the sounds; unmuting gives back the volume they had.
+	/// Muting silences the sounds (a volume of 0 is muted); unmuting gives back the volume they had.
 	/// </summary>
 	public bool IsMuteSound
 	{

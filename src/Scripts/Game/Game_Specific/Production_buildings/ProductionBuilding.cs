@@ -135,7 +135,8 @@ namespace TimeManagerEngine
                 return ObjectType.Res_Wood;
             if (IsQuarry || ObjectType == ObjectType.Obj_Chest_Stone)
                 return ObjectType.Res_Stone;
-            if (IsMine || ObjectType == ObjectType.Obj_Chest_Gem)
+            //вражеский сундук: кристаллы (act_production_chest)
+            if (IsMine || ObjectType == ObjectType.Obj_Chest_Gem || ObjectType == ObjectType.kObject_Enemy_Chest)
                 return ObjectType.Res_Gem;
             //сундук с артефактом: карта
             return ObjectType.Res_Map;
