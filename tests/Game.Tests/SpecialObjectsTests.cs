@@ -196,13 +196,15 @@ namespace Game.Tests
             }
         }
 
-        // Level 8: the artifact chest, whose loot is a map piece; one worker.
+        // Level 8: the artifact chest (its hover: a buried chest), whose loot is a map piece; one worker.
         [Fact]
         public void TheFirstChestOpenedAndTheFirstMapPieceEarnTheirCountedAchievements()
         {
             using (var run = Level(8))
             {
-                run.Do("click ResourceChest(Clone)", "wait 16", "click ResourceChest(Clone)", "wait 11");
+                run.Do("hover ResourceChest(Clone)", "wait 1");
+                Assert.Contains("InfoPanel1/Title: \"Buried chest\"", run.Screen);
+                run.Do("unhover ResourceChest(Clone)", "click ResourceChest(Clone)", "wait 16", "click ResourceChest(Clone)", "wait 11");
                 Assert.Contains("ResourceChest(Clone)/Obstacle(Clone): [res_map]", run.Screen);
                 Assert.Contains("GUI/AchievementPanel/Icon: [treasure_hunter]", run.Screen);
                 Assert.Equal(1, Player.I.achievements[(int)AchievementType.TreasureHunter]);

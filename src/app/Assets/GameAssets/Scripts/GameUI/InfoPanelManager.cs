@@ -294,10 +294,10 @@ namespace TimeManagerEngine
             switch ((obj as ChestProduction).CurrentState)
             {
                 case ChestProduction.ChestState.ClosedChest:
-                    InfoPanel(obj, "game_hnt_obstacle06", "game_hnt_need", "");
+                    InfoPanel(obj, "game_hnt_chest", "game_hnt_need", "");
                     break;
                 case ChestProduction.ChestState.Excavation:
-                    InfoPanel(obj, "game_hnt_obstacle06", "game_hnt_need", "");
+                    InfoPanel(obj, "game_hnt_chest", "game_hnt_need", "");
                     break;
                 default:
                     break;
