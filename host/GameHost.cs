@@ -93,13 +93,17 @@ namespace Host
             EngineLoop.Frame();
         }
 
-        private static tk2dUIItem Item(string path) { return Component<tk2dUIItem>(path); }
+        private static tk2dUIItem Item(string path)
+        {
+            tk2dUIItem item = Component<tk2dUIItem>(path);
+            return item != null && !Covered(path, item.gameObject) ? item : null;
+        }
 
         /// <summary>Clicks a tk2dUIItem, or a uGUI button.</summary>
         private static void Click(string path)
         {
             GameObject go = Find(path);
-            if (go == null) return;
+            if (go == null || Covered(path, go)) return;
             tk2dUIItem item = go.GetComponent<tk2dUIItem>();
             UnityEngine.UI.Button button = go.GetComponent<UnityEngine.UI.Button>();
             if (item != null) item.SimulateClick();
@@ -124,6 +128,29 @@ namespace Host
                 if (over) (mb as UnityEngine.EventSystems.IPointerEnterHandler)?.OnPointerEnter(data);
                 else (mb as UnityEngine.EventSystems.IPointerExitHandler)?.OnPointerExit(data);
             }
+        }
+
+        /// <summary>True, and says so, when something over the object takes its click: a window that a window manager
+        /// shows, when the object is in none (windows lie in front of the rest), or else a live collider of no item in
+        /// front of the object at its x/y (the level's UI blocker).</summary>
+        private static bool Covered(string path, GameObject go)
+        {
+            string at = go.transform.Path + "/";
+            GameObject cover = null;
+            foreach (wqWindowManager manager in UnityEngine.Object.FindObjectsOfType<wqWindowManager>())
+                foreach (wqWindowCustomClip window in manager.GetComponentsInChildren<wqWindowCustomClip>())
+                {
+                    if (at.StartsWith(window.transform.Path + "/")) return false;
+                    cover = window.gameObject;
+                }
+            if (cover == null)
+            {
+                Vector3 position = go.transform.position;
+                cover = Physics.RaycastAll(position, Vector3.forward).Select(h => h.collider).FirstOrDefault(c => !c.isTrigger
+                    && c.transform.position.z < position.z && c.GetComponent<tk2dUIItem>() == null)?.gameObject;
+            }
+            if (cover != null) Console.WriteLine(path + " is covered by " + cover.transform.Path);
+            return cover != null;
         }
 
         private static T Component<T>(string path) where T : Component
@@ -157,8 +184,9 @@ namespace Host
             return null;
         }
 
-        /// <summary>The scene's name, then each active object that shows something: its path and its text, its sprite
-        /// (and "disabled" for a disabled sprite button), or a slider's or progress bar's value.</summary>
+        /// <summary>The scene's name, then each active object that shows something: its path and its text (with its
+        /// colour, when not white), its sprite (unless fully transparent), or a slider's or progress bar's value; and
+        /// "disabled" for a disabled sprite button.</summary>
         public static string Screen()
         {
             var sb = new StringBuilder();
@@ -169,6 +197,9 @@ namespace Host
                 Renderer renderer = go.GetComponent<Renderer>();
                 if (renderer != null && !renderer.enabled) continue;
                 string shown = Shown(go);
+                tk2dSpriteButton button = go.GetComponent<tk2dSpriteButton>();
+                if (button != null && button.ButtonState == tk2dSpriteButton.eButtonState.kDisabled)
+                    shown = shown == null ? "disabled" : shown + " disabled";
                 if (shown != null) sb.AppendLine(go.transform.Path + ": " + shown);
             }
             return sb.ToString();
@@ -177,22 +208,23 @@ namespace Host
         private static string Shown(GameObject go)
         {
             tk2dTextMesh mesh = go.GetComponent<tk2dTextMesh>();
-            if (mesh != null) return "\"" + mesh.text + "\"";
+            if (mesh != null) return "\"" + mesh.text + "\"" + (mesh.color == Color.white ? "" : " " + Hex(mesh.color));
             UnityEngine.UI.Text text = go.GetComponent<UnityEngine.UI.Text>();
             if (text != null) return "\"" + text.text + "\"";
             if (go.GetComponent<UnityEngine.UI.Image>() != null) return "[image]";
             tk2dBaseSprite sprite = go.GetComponent<tk2dBaseSprite>();
-            if (sprite != null && sprite.CurrentSprite != null)
-            {
-                tk2dSpriteButton button = go.GetComponent<tk2dSpriteButton>();
-                bool disabled = button != null && button.ButtonState == tk2dSpriteButton.eButtonState.kDisabled;
-                return "[" + sprite.CurrentSprite.name + "]" + (disabled ? " disabled" : "");
-            }
+            if (sprite != null && sprite.CurrentSprite != null) return sprite.color.a > 0f ? "[" + sprite.CurrentSprite.name + "]" : null;
             tk2dUIScrollbar scrollbar = go.GetComponent<tk2dUIScrollbar>();
             if (scrollbar != null) return scrollbar.Value.ToString("0.00", CultureInfo.InvariantCulture);
             tk2dUIProgressBar progress = go.GetComponent<tk2dUIProgressBar>();
             if (progress != null) return progress.Value.ToString("0.00", CultureInfo.InvariantCulture);
             return null;
+        }
+
+        /// <summary>A colour as #RRGGBB.</summary>
+        private static string Hex(Color c)
+        {
+            return "#" + string.Concat(new[] { c.r, c.g, c.b }.Select(v => ((int)Math.Round(v * 255f)).ToString("X2")));
         }
     }
 }

@@ -1,7 +1,7 @@
 // The level's user interface: GameGUIManager with its sliding panels (the bottom panel with the pause button, the
-// tasks and the boosts; the resources; the timer), the scene's shadow, the UI blocker and the tutorial button;
-// the window manager with the level's windows; the info panels, the action panels (and the work panel prefab they
-// hand out) and the achievement toast, which the world's AchievementManager is pointed at.
+// tasks and the boosts; the resources; the timer), the scene's shadow, the UI blocker and the tutorial button in
+// front of it; the window manager with the level's windows; the info panels, the action panels (and the work panel
+// prefab they hand out) and the achievement toast, which the world's AchievementManager is pointed at.
 using System;
 using System.Text.RegularExpressions;
 using TimeManagerEngine;
@@ -46,9 +46,13 @@ namespace Host
             Boosts(bottom);
             GameObject resources = Resources(gui);
             GameObject timer = Timer(gui);
+            // The blocker covers the screen in front of the level and its GUI; the tutorial button (and the tutorial's
+            // steps, GameWorld) lie in front of it.
             GameObject blocker = Kit.Obj("UIBlocker", gui, false);
-            blocker.AddComponent<BoxCollider>();
+            blocker.transform.localPosition = new Vector3(0f, 0f, -1f);
+            blocker.AddComponent<BoxCollider>().size = new Vector3(1024f, 768f, 1f);
             GameObject tutorial = Kit.Button(gui, "ButtonTutorial", manager, "OnChangeTutorialEnabledButton_clicked").gameObject;
+            tutorial.transform.localPosition = new Vector3(0f, 0f, -2f);
             tk2dSprite shadow = Kit.Sprite(null, "ShadowScene", "shadow", false);
             Kit.Set(manager, "windowManager", wndManager, "bottomPanelAnim", Kit.Anim(bottom, "bottom_panel_show", "bottom_panel_hide"),
                 "resourcesPanelAnim", Kit.Anim(resources, "resource_panel_show", "resource_panel_hide"),

@@ -54,7 +54,11 @@ namespace Host
             Kit.Set(Manager<TrophyGameManager>(managers), "_trophies", Trophies.All);
             Kit.Set(Object.FindObjectOfType<ObjectsManager>(), "prefab_gremlin", Prefabs.Gremlin, "prefab_chest", Prefabs.EnemyChest, "prefab_claire", Prefabs.Claire);
             Kit.Add<EpicBuildingsController>(Kit.Obj("EpicBuildingsController", managers), "_epicBuildingList", Prefabs.EpicBuildings);
-            Kit.Set(Manager<TutorialsManager>(managers), "implementationsPrefabsDescriptions", Prefabs.Tutorials);
+            // The tutorial lies 100 behind its manager (TutorialsManager), so the manager lies 200 in front: the steps in
+            // front of the UI blocker.
+            TutorialsManager tutorials = Manager<TutorialsManager>(managers);
+            tutorials.transform.localPosition = new Vector3(0f, 0f, -200f);
+            Kit.Set(tutorials, "implementationsPrefabsDescriptions", Prefabs.Tutorials);
             Kit.Add<ObjectsHighlighter>(Kit.Obj("ObjectsHighlighter", managers), "highlightingAtlas", Prefabs.HighlightAtlas);
         }
 

@@ -16,7 +16,7 @@ namespace Host
                 EngineLoop.RegisterScene("Comics_new" + number, () => ComicsScenes.Build(number));
             EngineLoop.RegisterScene("Game_temp", GameScene.Build);
             EngineLoop.RegisterScene("ExtrasArt", ExtrasScenes.Build);
-            EngineLoop.RegisterScene("ExtrasMusic", ExtrasScenes.Build);
+            EngineLoop.RegisterScene("ExtrasMusic", ExtrasScenes.BuildMusic);
             EngineLoop.RegisterScene("ExtrasGuide", ExtrasScenes.Build);
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for 2D Toolkit's tk2dUIItem and tk2dUIManager: a UI item raises its events (down, up, click, release,
-// hover over and out) and sends its message names to its target with itself, while it can take input; the host
-// drives it in the mouse's place.
+// hover over and out) and sends its message names to its target with itself, while it can take input (tk2d finds
+// it through its collider); the host drives it in the mouse's place.
 using System;
 using UnityEngine;
 
@@ -20,14 +20,17 @@ public class tk2dUIItem : MonoBehaviour
     public event Action OnHoverOut;
 
     /// <summary>
-    /// True when the item takes input: it is enabled and active, the UI manager (if there is one) is enabled,
-    /// and no tk2dSpriteButton on its object is disabled.
+    /// True when the item takes input: it is enabled and active, its object's collider is there and enabled (tk2d
+    /// hits an item through it), the UI manager (if there is one) is enabled, and no tk2dSpriteButton on its object
+    /// is disabled.
     /// </summary>
     public bool TakesInput
     {
         get
         {
             if (!this || !enabled || !gameObject.activeInHierarchy) return false;
+            Collider collider = GetComponent<Collider>();
+            if (collider == null || !collider.enabled) return false;
             tk2dUIManager manager = tk2dUIManager.Instance__NoCreate;
             if (manager != null && !manager.enabled) return false;
             tk2dSpriteButton button = GetComponent<tk2dSpriteButton>();

@@ -25,6 +25,18 @@ namespace Game.Tests
                 Assert.Contains("play music_main_menu", run.Output);
                 Assert.Contains("scene MainMenu", run.Screen);
                 Assert.Contains("Windows/NewPlayerPanel/NameInput/Text: \"Type your name here\"", run.Screen);
+                Assert.Contains("Windows/NewPlayerPanel/ButtonCancel: disabled", run.Screen);
+            }
+        }
+
+        [Fact]
+        public void TheWindowShownCoversTheMenuFromClicks()
+        {
+            using (var run = new Run())
+            {
+                Assert.Contains("ButtonQuit is covered by Windows/NewPlayerPanel", run.Do("click ButtonQuit"));
+                Assert.DoesNotContain("ConfirmPanel", run.Screen);
+                Assert.Contains("NewPlayerPanel/Title", run.Screen);
             }
         }
 

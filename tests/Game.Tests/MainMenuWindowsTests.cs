@@ -191,7 +191,17 @@ namespace Game.Tests
                 run.Do("wait 1");
                 Assert.Contains("scene Loader", run.Screen);
                 run.Do("wait 4");
-                Assert.Equal("scene " + scene, run.Screen.Trim());
+                Assert.StartsWith("scene " + scene, run.Screen);
+            }
+        }
+
+        [Fact]
+        public void AMusicExtrasTrackButtonPlaysItsTrack()
+        {
+            using (var run = WithPlayer())
+            {
+                run.Do("click ButtonExtras", "click ExtrasPanel/ButtonMusic", "wait 5");
+                Assert.Contains("play music_01 volume", run.Do("click Tracks/ButtonTrack1"));
             }
         }
 

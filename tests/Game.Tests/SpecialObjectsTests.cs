@@ -50,6 +50,18 @@ namespace Game.Tests
             }
         }
 
+        // Level 11: the swamp (Obstacle#3) takes 2 of the 8 wood to drain.
+        [Fact]
+        public void ADrainedSwampClickedAgainChargesNothing()
+        {
+            using (var run = Level(11))
+            {
+                run.Do("click Obstacle(Clone)#3", "wait 8", "click Obstacle(Clone)#3", "wait 8");
+                Assert.Contains("ObjectsManager/Obstacle(Clone): [obst_swamp01_bridge]", run.Screen);
+                Assert.Contains("GUI/ResourcesPanel/Wood: \"6\"", run.Screen);
+            }
+        }
+
         // Level 14: around the house, the beehive with its bees, the dead tree, the stoneheadge, the magic tree, the fish
         // net and the wharf, each with its task.
         [Fact]

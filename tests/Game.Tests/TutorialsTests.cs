@@ -2,7 +2,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Host;
 using TimeManagerEngine;
-using UnityEngine;
 using Xunit;
 using static Game.Tests.Run;
 
@@ -30,6 +29,7 @@ namespace Game.Tests
                 Assert.Contains(Tutorial03 + "Step1/Tip: \"Click the food: your worker goes for it.\"", run.Screen);
                 Assert.True(Blocked);
                 Assert.True(TimerPanel.I.PauseTimer);
+                Assert.Contains("ButtonPause is covered by GUI/UIBlocker", run.Do("click ButtonPause"));
 
                 run.Do("click Step1/ButtonFood", "wait 1");
                 Assert.Contains(Tutorial03 + "Step2/Tip", run.Screen);
@@ -88,12 +88,11 @@ namespace Game.Tests
                 Assert.Contains("InfoPanels/InfoPanel2/Title: \"Stones\"", screen);
                 Assert.Contains("InfoPanel2/Need/Icon2: [resurses_food_1]", screen);
                 Assert.Contains("InfoPanel2/Give/Value: \"1\"", screen);
-                tk2dTextMesh food = GameHost.Find("InfoPanel2/Need/Value2").GetComponent<tk2dTextMesh>();
-                Assert.Equal(Color.red, food.color);
+                Assert.Contains("InfoPanel2/Need/Value2: \"1\" #FF0000", screen);
 
                 run.Do("click Obstacle(Clone)#1", "wait 12");
                 Assert.Contains("GUI/ResourcesPanel/Food: \"3\"", run.Screen);
-                Assert.Equal(Color.white, food.color);
+                Assert.Contains("InfoPanel2/Need/Value2: \"1\"\n", run.Screen.Replace("\r", ""));
                 run.Do("unhover Obstacle(Clone)#2"); // the stone, now that the first food is gone
                 Assert.DoesNotContain("InfoPanel", run.Screen);
             }
@@ -119,15 +118,19 @@ namespace Game.Tests
         {
             using (var run = Level(1, true))
             {
-                var seen = new float[5];
+                int most = 0, unlit = 0, others = 0;
                 for (int i = 0; i < 30; i++)
                 {
                     run.Do("wait 0.5");
-                    for (int k = 0; k < 5; k++)
-                        seen[k] += GameHost.Find("highlightElement#" + (k + 1)).GetComponent<tk2dSprite>().color.a;
+                    string screen = run.Screen;
+                    int food = Count(screen, "highlightElement: [res_food]");
+                    most = System.Math.Max(most, food);
+                    unlit += food == 0 ? 1 : 0;
+                    others += Count(screen, "highlightElement") - food;
                 }
-                Assert.True(seen[0] > 0f && seen[1] > 0f);
-                Assert.Equal(new[] { 0f, 0f, 0f }, new[] { seen[2], seen[3], seen[4] });
+                Assert.Equal(2, most);
+                Assert.True(unlit > 0);
+                Assert.Equal(0, others);
             }
         }
 
