@@ -34,6 +34,7 @@ namespace TimeManagerEngine
                 WWW www = new WWW(path);
                 yield return www;
                 json = www.text;               
+                www.Dispose();
             }
             else
             {
@@ -74,7 +75,9 @@ namespace TimeManagerEngine
                     path = "file://" + path;
                 }
                 WWW www = new WWW(path);
+                while (!www.isDone) { }
                 json = www.text;
+                www.Dispose();
             }
             else
             {

@@ -6,7 +6,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW : IWaitable
+    public class WWW : IWaitable, IDisposable
     {
         private readonly byte[] data;
         private readonly string failure;
@@ -32,6 +32,12 @@ namespace UnityEngine
         }
 
         bool IWaitable.IsDone { get { return true; } }
+
+        /// <summary>True: the file was read at once.</summary>
+        public bool isDone { get { return true; } }
+
+        /// <summary>Lets go of the request; nothing is held here.</summary>
+        public void Dispose() { }
 
         /// <summary>Null when the address was read, else what went wrong.</summary>
         public string error { get { return failure; } }

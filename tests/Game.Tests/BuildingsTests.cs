@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Host;
 using TimeManagerEngine;
 using UnityEngine;
@@ -162,6 +163,23 @@ namespace Game.Tests
                 Assert.Contains("ObjectsManager/Mine01(Clone): [mine01]", screen);
                 Assert.Contains("FiremanHouse02(Clone)/FiremanIcon2: [ico_fireman_home]", screen);
                 Assert.Equal(2, Player.I.ResourcesHave.fireman);
+            }
+        }
+
+        // A building's work animation stopped before its first part's delay has run: the part does not start after.
+        [Fact]
+        public void AnAnimationStoppedBeforeItsPartsDelayStaysStopped()
+        {
+            using (var run = Level(4))
+            {
+                GameObject wheel = Kit.Obj("Wheel", null, false);
+                var anim = Kit.Obj("Mill").AddComponent<BuildingAnimation>();
+                anim.cycleParts.Add(new BuildingAnimationCyclePart { delay = 1f, anims = new List<tk2dSpriteAnimator>(),
+                    legacyAnims = new List<Animation>(), legacyAnims_clips = new List<AnimationClip>(), objectsToEnable = new List<Object> { wheel } });
+                anim.Play();
+                anim.StopImmediately();
+                run.Do("wait 2");
+                Assert.False(wheel.activeSelf);
             }
         }
     }

@@ -1,5 +1,9 @@
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Newtonsoft.Json;
+using TimeManagerEngine;
+using UnityEngine;
 using Xunit;
 using static Game.Tests.Run;
 
@@ -73,6 +77,24 @@ namespace Game.Tests
                 run.Do("click Obstacle(Clone)#2");
                 Assert.Contains("GUI/ResourcesPanel/Food: \"3\"", run.Screen);
                 Assert.Single(Regex.Matches(run.Screen, @"Checkmark\(Clone\): "));
+            }
+        }
+
+        // Level 5's file loaded again in its scene, given seven tasks: the hall list holds the new hall alone, and the
+        // first six tasks follow the resources (task 3: gather 15 food; the level starts with 12).
+        [Fact]
+        public void ALevelLoadedAgainHoldsOnlyItsOwnHallAndFollowsItsTasksPastTheSixth()
+        {
+            using (var run = Level(5))
+            {
+                var level = JsonConvert.DeserializeObject<LDLevel>(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "Levels/level_05.txt")));
+                for (int i = 0; i < 4; i++)
+                    level.level_tasks.Add(new LDTask { task_type = (int)TaskType.gather_stone, task_amount = 9 });
+                LevelDataManager.I.LoadLevel(JsonConvert.SerializeObject(level));
+                Assert.Single(ObjectsManager.I.hallsList);
+
+                Player.I.AddResources(new ResourcesAmount { food = 1 });
+                Assert.Equal(13, TaskManager.I.taskHaveAmount[2]);
             }
         }
     }

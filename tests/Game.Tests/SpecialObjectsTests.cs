@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Host;
@@ -236,6 +237,11 @@ namespace Game.Tests
                 Assert.Contains("SnowFall(Clone): [effect_snowfall]", screen);
                 Assert.Contains("House03(Clone)/Snow: [house03_snow]", screen);
                 Assert.Contains("ResourceChest(Clone)/Snow: [snow_excavation]", screen);
+
+                // decor of a type that has no prefab of its own in the scene's list is placed as the plain decor object
+                Kit.Set(EnvironmentManager.I, "_environments", new List<EnvironmentPrefab>());
+                EnvironmentManager.I.LoadData(new List<LDEnvObject> { new LDEnvObject { id = 9, type = (int)EnvironmentType.Env_grass01 } });
+                Assert.Contains("EnvironmentManager/EnvObject(Clone): [grass01]", run.Screen);
             }
             using (var run = Level(14))
             {

@@ -75,9 +75,10 @@ namespace TimeManagerEngine
             }
 
             if (workPoint != null)
+            {
                 AddWorkPointToPath(curPath, workPoint);
-
-            workPoint.CurrentWorker = this;
+                workPoint.CurrentWorker = this;
+            }
 
 		    return curPath;
 		}

@@ -36,19 +36,16 @@ namespace TimeManagerEngine
 			}
 			foreach (LDEnvObject obj in env_objects)
 			{
+				tempPos.x = obj.pos_x;
+				tempPos.y = obj.pos_y;
+				tempPos.z = base.transform.position.z + tempPos.y * 0.0001f;
 				if (availableEnvironments.Contains((EnvironmentType)obj.type))
 				{
-					tempPos.x = obj.pos_x;
-					tempPos.y = obj.pos_y;
-					tempPos.z = base.transform.position.z + tempPos.y * 0.0001f;
-					if (availableEnvironments.Contains((EnvironmentType)obj.type))
-					{
-						InstantiateAnimatiedEvironmentObject(tempGameObj, obj);
-					}
-					else
-					{
-						InstantiateEnvironmentObject(tempGameObj, obj);
-					}
+					InstantiateAnimatiedEvironmentObject(tempGameObj, obj);
+				}
+				else
+				{
+					InstantiateEnvironmentObject(tempGameObj, obj);
 				}
 			}
 		}

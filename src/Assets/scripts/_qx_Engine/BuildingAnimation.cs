@@ -140,6 +140,7 @@ public class BuildingAnimationCyclePart {
 	}
 
 	public void Stop() {
+		Schedule.RemoveAction(PlayImmediately);
 		objectsToEnable.ForEach(a => BuildingAnimation.ToggleObject(a, false));
 		Reset();
 	}

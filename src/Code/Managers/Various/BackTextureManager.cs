@@ -36,6 +36,7 @@ namespace TimeManagerEngine
 				var www = new WWW (pathToFile);
 				yield return www;
 				json = www.text;
+				www.Dispose();
 			}
 			else
 			{

@@ -62,7 +62,7 @@ namespace TimeManagerEngine
             for (int i = 0; i < level_tasks.Count; i++)
             {
                 if (i >= maxNumTasks)
-                    return;
+                    break;
 
                 taskType[i] = level_tasks[i].task_type;
                 taskAmount[i] = level_tasks[i].task_amount;

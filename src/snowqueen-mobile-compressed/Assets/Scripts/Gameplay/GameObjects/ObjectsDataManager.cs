@@ -412,6 +412,7 @@ namespace TimeManagerEngine
                 else if(GameConsts.IsGardenTree(obj))
                 {
                     rawValueString = "act_gather_";
+                    addTypeSuffix = false;
 					Debug.Log ("ResourceFromGardenTree");
 					if (baseObject != null) 
 					{
