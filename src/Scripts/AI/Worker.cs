@@ -108,13 +108,13 @@ namespace TimeManagerEngine
 			{
                 string objectName = target.ObjectType.ToString().ToLower();
                 // Стучит по дереву
-				if (objectName.Contains("wood"))
+				if (objectName.Contains("wood") && !objectName.Contains("bigwood"))
 				{
 					axe.SetActive(true);
 					animationName = "Hammer";
 				}
                 // Стучит по камушкам кучками
-				else if (objectName.Contains("stone"))
+				else if (objectName.Contains("stone") && !objectName.Contains("stoneheadge"))
 				{
 					hammer.SetActive(true);
 					animationName = "Hammer_2";
@@ -128,7 +128,7 @@ namespace TimeManagerEngine
 					animationName = "Hammer_2";
 				}
                 // Стучит по ямам
-				else if (objectName.Contains("pit"))
+				else if (objectName.Contains("pit") && !objectName.Contains("hospital"))
 				{
 					axe.SetActive(true);
 					animationName = "Hammer";

@@ -87,6 +87,10 @@ namespace TimeManagerEngine
 				{
 					BoostsManager.I.event_boostUsed -= Handleevent_boostUsed;
 				}
+				if (EnemyManager.Inited)
+				{
+					EnemyManager.I.gremlinAchievement -= Handleevent_gremlinAchievement;
+				}
 			}
 
 			base.DoDestroy();

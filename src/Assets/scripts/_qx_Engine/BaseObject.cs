@@ -101,6 +101,10 @@ namespace TimeManagerEngine
 			{
 				if (objectPathPoint != value)
 				{
+					if (objectPathPoint != null)
+					{
+						objectPathPoint.PointObjects.Remove(this);
+					}
 					objectPathPoint = value;
 					OnPathPointChanged();
 				}

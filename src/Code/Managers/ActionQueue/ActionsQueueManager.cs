@@ -212,7 +212,10 @@ namespace TimeManagerEngine
 							if (actionsInProgress.FirstOrDefault(a => a == curAction) == null)
 							{
 								actionsInProgress.Add(curAction);
-								curAction.gui_circle = Instantiate(prefab_circle);
+								if (curAction.gui_circle == null)
+								{
+									curAction.gui_circle = Instantiate(prefab_circle);
+								}
 								curAction.gui_circle.transform.parent = curAction.gui_checkmark.transform;
 								curAction.gui_circle.transform.localPosition = new Vector3(0f, 0f, 0.5f);
 

@@ -33,6 +33,8 @@ public class ClaireManager : wqLocalSingletonBehaviour<ClaireManager>
     public override void OnDestroy()
     {
         Player.I.event_resourcesAmountChanged -= OnResourceAmountChanged;
+        if (GameLogicManager.Inited)
+            GameLogicManager.I.event_afterObjectCreated -= OnObjectCreated;
         base.OnDestroy();
     }
     /// <summary>
@@ -60,7 +62,6 @@ public class ClaireManager : wqLocalSingletonBehaviour<ClaireManager>
         _claire.gameObject.SetActive(true);
         _claire.ComeOut(_workerHouse);
         _claireComeOut = true;
-        wqGlobalSingletonBehaviour<AudioManager>.Instance.PlaySound(AudioClipId.soung_claire_exit);
     }
     /// <summary>
     /// Посылает юнита вырубать и собирать.

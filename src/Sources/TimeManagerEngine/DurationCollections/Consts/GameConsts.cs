@@ -1069,7 +1069,7 @@ namespace TimeManagerEngine
                 }
                 case TaskType.restore_castle:
                 {
-                    return "goal_txt_goal57";
+                    return "goal_txt_goal50";
                 }
                 case TaskType.build_humorist_house01:
                 {

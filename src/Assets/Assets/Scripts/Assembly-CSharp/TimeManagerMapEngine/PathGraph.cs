@@ -129,6 +129,7 @@ namespace TimeManagerEngine
         {
             pathPoints.Clear();
             pathJoints.Clear();
+            pathPointsToFind.Clear();
         }
 
         public void LoadData (List<LDPathPoint> path_points, List<LDPathJoint> path_joints)
@@ -174,7 +175,7 @@ namespace TimeManagerEngine
         {
             var path = new PathInfo();
 
-            bool isFound = false;
+            bool isFound = fromPnt == toPnt;
             pathLength = 0f;
 
             path.Clear();

@@ -59,7 +59,7 @@ namespace TimeManagerEngine
 			{
 				if(resources[i] < resourcesToDecrease[i])
 				{
-					if(ignoreWorkers && (i == 5 || i == 7 || i == 6 || i == 8))
+					if(ignoreWorkers && (i == 5 || i == 7 || i == 6 || i == 8 || i == 11))
 					{
 						continue;
 					}
@@ -110,7 +110,7 @@ namespace TimeManagerEngine
 
 		public ResourcesAmount ResetWorkers()
 		{
-			worker = wizard = fireman = humorist = 0;
+			worker = wizard = fireman = humorist = claire = 0;
 			return this;
 		}
 
