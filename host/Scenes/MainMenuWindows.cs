@@ -125,12 +125,12 @@ namespace Host
             Kit.Button(delete, "ButtonCancel", deletePanel, "OnButtonCancel_Clicked", "common_btn_cancel");
         }
 
-        /// <summary>ExtrasPanel: its art, music, guide and trophy buttons go to MainMenuManager, which leaves for the
-        /// extras scenes.</summary>
+        /// <summary>ExtrasPanel (its script is the class of BoostPresetPanel.cs): its art, music, guide and trophy buttons go
+        /// to MainMenuManager, which leaves for the extras scenes.</summary>
         private static void Extras(GameObject windows, MainMenuManager manager)
         {
             GameObject go = Kit.Obj("ExtrasPanel", windows, false);
-            var panel = go.AddComponent<ExtrasPanel>();
+            var panel = go.AddComponent<BoostPresetPanel>();
             Kit.Label(go, "Title", "extras_txt_header");
             var art = Kit.Button(go, "ButtonArt", manager, "OpenExtrasArtScene", "extras_btn_art").gameObject.AddComponent<tk2dSpriteButton>();
             var music = Kit.Button(go, "ButtonMusic", manager, "OpenExtrasMusicScene", "extras_btn_music").gameObject.AddComponent<tk2dSpriteButton>();

@@ -98,6 +98,17 @@ namespace Game.Tests
             }
         }
 
+        // Level 1: the level is started again while the first food's info panel shows; the new start still loads the level.
+        [Fact]
+        public void AnInfoPanelShownWhenTheLevelIsLeftLeavesTheNextStartWhole()
+        {
+            using (var run = Level(1, false))
+            {
+                run.Do("hover Obstacle(Clone)#1", "wait 1", "click ButtonPause", "click ButtonRestart", "click ButtonYes", "wait 3");
+                Assert.Contains("ObjectsManager/Obstacle(Clone): [res_food]", run.Screen);
+            }
+        }
+
         // Level 9: the house may grow to a big house (5 food, 10 wood, 5 stone); 7 wood at first, wood (Obstacle#4) gives 3.
         [Fact]
         public void TheUpgradeIconSaysWhetherThereIsEnoughForTheUpgradeAsTheResourcesChange()

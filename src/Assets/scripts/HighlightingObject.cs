@@ -28,6 +28,7 @@ namespace TimeManagerEngine
             if (!GetComponent<Renderer>().enabled)
             {
                 Destroy(this);
+                return;
             }
 
             // get separate highlighting atlas
@@ -121,6 +122,16 @@ namespace TimeManagerEngine
             }
 
             highlightingNow = false;
+        }
+
+        void OnEnable()
+        {
+            // deactivating the object stopped the coroutine mid-pulse: end that pulse so it can highlight again
+            if (!highlightingNow) return;
+            highlightingNow = false;
+            Color tmpColor = highlightSprite.color;
+            tmpColor.a = 0.0f;
+            highlightSprite.color = tmpColor;
         }
 
         public bool ShouldBeHighlighted()

@@ -174,6 +174,12 @@ namespace TimeManagerEngine{
 			gameObject.SetActive(false);
 		}
 
+		void OnDestroy() {
+			if (resourcesChangedEventHandlerAssigned) {
+				Player.I.event_resourcesAmountChanged -= UpdatePanel;
+			}
+		}
+
 		private void UpdatePanel(ResourcesAmount ra = null) {
 			Debug.Log("UpdateInfoPanel");
 			Show(titleLabel,needLabel,giveLabel,need,give);

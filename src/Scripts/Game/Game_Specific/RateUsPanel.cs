@@ -15,6 +15,7 @@ public class RateUsPanel : wqWindowCustomClip
     /// </summary>
     public void OnButtonNow_Clicker()
     {
+        Application.OpenURL(Application.platform == RuntimePlatform.Android ? _urlAndroid : Application.platform == RuntimePlatform.IPhonePlayer ? _urlIOS : _urlMAC);
         PlayerPrefs.SetInt("GameRated",1);
         PlayerPrefs.Save();
         wqSingleWindowManager.Instance.wndManager.HideWnd(this);

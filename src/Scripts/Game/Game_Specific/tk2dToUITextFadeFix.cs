@@ -10,6 +10,6 @@ public class tk2dToUITextFadeFix : MonoBehaviour
 
     private void Update()
     {
-        gameObject.SetActive(adapter.opacity.a > 250);
+        GetComponent<UnityEngine.UI.Text>().enabled = adapter.opacity.a > 250;
     }
 }

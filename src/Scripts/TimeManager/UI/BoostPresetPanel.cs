@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace TimeManagerEngine
 {
-	public class ExtrasPanel : wqWindowCustomClip
+	public class BoostPresetPanel : wqWindowCustomClip
 	{
 		[SerializeField]
 		private tk2dSpriteButton cancelButton;

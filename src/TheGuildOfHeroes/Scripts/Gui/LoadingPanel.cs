@@ -9,12 +9,17 @@ namespace TimeManagerEngine
 
         private Animation m_Animation;
 
+        protected override void Awake()
+        {
+            m_Animation = GetComponent<Animation>();
+        }
+
         protected override void OnStartShow()
         {
             m_Animation.Play("Show");
         }
 
-        protected override void OnFinishShow()
+        protected override void OnStartHide()
         {
             m_Animation.Play("Hide");
         }
