@@ -146,7 +146,7 @@ namespace Host
             if (cover == null)
             {
                 Vector3 position = go.transform.position;
-                cover = Physics.RaycastAll(position, Vector3.forward).Select(h => h.collider).FirstOrDefault(c => !c.isTrigger
+                cover = Physics.RaycastAll(position, -Vector3.forward).Select(h => h.collider).FirstOrDefault(c => !c.isTrigger
                     && c.transform.position.z < position.z && c.GetComponent<tk2dUIItem>() == null)?.gameObject;
             }
             if (cover != null) Console.WriteLine(path + " is covered by " + cover.transform.Path);

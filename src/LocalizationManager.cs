@@ -117,6 +117,7 @@ namespace TimeManagerEngine
                             if (pos != -1)
                             {
                                 txt = txt + "\n" + json.Substring(0, pos);
+                                json = json.Remove(0, pos + 1);
                             }
                             txt = txt.Replace("@", string.Empty);
                         }

@@ -30,6 +30,7 @@ namespace TimeManagerEngine
                 FileStream fs = new FileStream(text, FileMode.Open, FileAccess.Read);
                 byte[] imageData = new byte[fs.Length];
                 fs.Read(imageData, 0, (int)fs.Length);
+                fs.Close();
                 texture.LoadImage(imageData);
                 logoRender.material.mainTexture = texture;
             }

@@ -42,6 +42,7 @@ namespace TimeManagerEngine
             if (cachedWorkerEventAssociated && cachedWorker != null)
             {
                 cachedWorker.unitReturnedHome_event -= HandleWorkerReturnedHome;
+                cachedWorker.unitFinishWork_event -= HadleWorkerFinished;
             }
 
             if (cachedBuildingArea != null && cachedBuildingAreaEventAssociated)
@@ -296,18 +297,18 @@ namespace TimeManagerEngine
 
         private void ShowNextWhenFarmCollectedAndWoodProduced()
         {
+            cachedProductionBuilding.productCreated_event -= ShowNextWhenFarmCollectedAndWoodProduced;
+            productCreatedEventAssociated = false;
+
             StartCoroutine(ShowNextWhenFarmCollectedAndWoodProducedCoroutine());
         }
 
         private IEnumerator ShowNextWhenFarmCollectedAndWoodProducedCoroutine()
         {
-            while (Player.I.ResourcesHave[ResourceType.Res_Food] <= 3 && Player.I.ResourcesHave[ResourceType.Res_Wood] <= 4)
+            while (Player.I.ResourcesHave[ResourceType.Res_Food] <= 3 || Player.I.ResourcesHave[ResourceType.Res_Wood] <= 4)
             {
                 yield return null;
             }
-
-            cachedProductionBuilding.productCreated_event -= ShowNextWhenFarmCollectedAndWoodProduced;
-            productCreatedEventAssociated = false;
 
             Next();
 

@@ -161,6 +161,7 @@ public class MPCbutton : MonoBehaviour {
 
     void ChangeTexture()
     {
+        if (normalState == null || activeState == null) return;
         uiItem = GetComponent<tk2dUIItem>();
         uiItem.enabled = true;
 

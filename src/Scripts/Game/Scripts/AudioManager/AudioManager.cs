@@ -87,6 +87,7 @@ public class AudioManager : wqGlobalSingletonBehaviour<AudioManager>
             return;
         }
 
+        if (!cachedAudioClipEntities.ContainsKey(soundId)) return;
         if (freeSoundSources.Count == 0)
         {
             freeSoundSources.Add(CreateNewAudioSource());
@@ -95,7 +96,6 @@ public class AudioManager : wqGlobalSingletonBehaviour<AudioManager>
         var source = freeSoundSources[0];
         freeSoundSources.Remove(source);
 
-        if (!cachedAudioClipEntities.ContainsKey(soundId)) return;
 		source.clip = cachedAudioClipEntities[soundId].TargetAudioClip;
 
 
