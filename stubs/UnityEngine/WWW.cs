@@ -31,7 +31,7 @@ namespace UnityEngine
             }
         }
 
-        bool IWaitable.IsDone { get { return true; } }
+        bool IWaitable.IsDone { get { return isDone; } }
 
         /// <summary>True: the file was read at once.</summary>
         public bool isDone { get { return true; } }
