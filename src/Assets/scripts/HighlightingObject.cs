@@ -17,7 +17,7 @@ namespace TimeManagerEngine
 
         // FOR NOT BREAKING ROOT OBJECT
         BaseObject currentBaseObj;
-        ObjectsHighlighter objHighlihter;
+        ObjectsHighlighter objHighlighter;
 
         void Start()
         {
@@ -32,16 +32,16 @@ namespace TimeManagerEngine
             }
 
             // get separate highlighting atlas
-            objHighlihter = FindObjectOfType<ObjectsHighlighter>();
+            objHighlighter = FindObjectOfType<ObjectsHighlighter>();
             
-            if (objHighlihter == null)
+            if (objHighlighter == null)
             {
                 // just don't activate coroutine
                 return;
             }
 
             // add sprite from atlas by id
-            int sprId = objHighlihter.HighlightingAtlas.GetSpriteIdByName(mySprite.CurrentSprite.name, -1);
+            int sprId = objHighlighter.HighlightingAtlas.GetSpriteIdByName(mySprite.CurrentSprite.name, -1);
 
             if (sprId == -1)
             {
@@ -52,7 +52,7 @@ namespace TimeManagerEngine
             currentBaseObj = GetComponent<BaseMapObject>();
 
             // register itself into manager's array
-            objHighlihter.RegisterHighlightingObject(this);
+            objHighlighter.RegisterHighlightingObject(this);
 
             // CREATE NEW OBJECT WITH SPRITE ON UP
 
@@ -64,7 +64,7 @@ namespace TimeManagerEngine
 
             // add tk2dSprite
             highlightSprite = highlightTransform.gameObject.AddComponent<tk2dSprite>();
-            highlightSprite.Collection = objHighlihter.HighlightingAtlas;
+            highlightSprite.Collection = objHighlighter.HighlightingAtlas;
             highlightSprite.spriteId = sprId;
 
             // set transparency to zero

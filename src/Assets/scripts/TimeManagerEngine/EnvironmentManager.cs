@@ -41,7 +41,7 @@ namespace TimeManagerEngine
 				tempPos.z = base.transform.position.z + tempPos.y * 0.0001f;
 				if (availableEnvironments.Contains((EnvironmentType)obj.type))
 				{
-					InstantiateAnimatiedEvironmentObject(tempGameObj, obj);
+					InstantiateAnimatedEnvironmentObject(tempGameObj, obj);
 				}
 				else
 				{
@@ -50,7 +50,7 @@ namespace TimeManagerEngine
 			}
 		}
 
-		private void InstantiateAnimatiedEvironmentObject(UnityEngine.GameObject gameObject, LDEnvObject obj)
+		private void InstantiateAnimatedEnvironmentObject(UnityEngine.GameObject gameObject, LDEnvObject obj)
 		{
 			UnityEngine.GameObject newEnv = Instantiate(GetEnvironmentPrefab((EnvironmentType)obj.type), tempPos, UnityEngine.Quaternion.identity);
 			tempEnvObj = newEnv.GetComponent<BaseEnvObject>();
@@ -59,9 +59,9 @@ namespace TimeManagerEngine
 
 		private void InstantiateEnvironmentObject(UnityEngine.GameObject gameObject, LDEnvObject obj)
 		{
-			UnityEngine.GameObject gameObject2 = Instantiate(baseEnvObjectPrefab, tempPos, UnityEngine.Quaternion.identity);
-			gameObject2.transform.parent = base.transform;
-			tempEnvObj = gameObject2.GetComponent<BaseEnvObject>();
+			UnityEngine.GameObject newEnv = Instantiate(baseEnvObjectPrefab, tempPos, UnityEngine.Quaternion.identity);
+			newEnv.transform.parent = base.transform;
+			tempEnvObj = newEnv.GetComponent<BaseEnvObject>();
 			tempEnvObj.ObjectID = obj.id;
 			tempEnvObj.Init((EnvironmentType)obj.type);
 			objectsList.Add(tempEnvObj);

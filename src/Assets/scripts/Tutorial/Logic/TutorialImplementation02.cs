@@ -18,7 +18,7 @@ namespace TimeManagerEngine
             cachedWorkerEventAssociated = false;
 
             resourcesPicked = 0;
-            resourcedPicked2 = 0;
+            resourcesPicked2 = 0;
             returnedToHomeCount = 0;
         }
 
@@ -42,7 +42,7 @@ namespace TimeManagerEngine
             if (cachedWorkerEventAssociated && cachedWorker != null)
             {
                 cachedWorker.unitReturnedHome_event -= HandleWorkerReturnedHome;
-                cachedWorker.unitFinishWork_event -= HadleWorkerFinished;
+                cachedWorker.unitFinishWork_event -= HandleWorkerFinished;
             }
 
             if (cachedBuildingArea != null && cachedBuildingAreaEventAssociated)
@@ -68,7 +68,7 @@ namespace TimeManagerEngine
             if (returnedToHomeCount < 3)
             {
                 HideCurrent();
-                cachedWorker.unitFinishWork_event += HadleWorkerFinished;
+                cachedWorker.unitFinishWork_event += HandleWorkerFinished;
                 cachedWorkerEventAssociated = true;
             }
             else
@@ -77,10 +77,10 @@ namespace TimeManagerEngine
             }
         }
 
-        private void HadleWorkerFinished()
+        private void HandleWorkerFinished()
         {
             Next();
-            cachedWorker.unitFinishWork_event -= HadleWorkerFinished;
+            cachedWorker.unitFinishWork_event -= HandleWorkerFinished;
             cachedWorkerEventAssociated = false;
         }
 
@@ -274,9 +274,9 @@ namespace TimeManagerEngine
         {
             ObjButton_Clicked(btn);
 
-            resourcedPicked2++;
+            resourcesPicked2++;
 
-            if (resourcedPicked2 == 2)
+            if (resourcesPicked2 == 2)
             {
                 HideCurrent();
                 StartCoroutine(WaitAllWorkersArrive());
@@ -330,7 +330,7 @@ namespace TimeManagerEngine
 
         #region Fields
         private int resourcesPicked;
-        private int resourcedPicked2;
+        private int resourcesPicked2;
 
         private House cachedHouse;
         private Worker cachedWorker;

@@ -5,7 +5,7 @@ namespace TimeManagerEngine
 
   public class TutorialImplementation13 : TutorialImplementation
   {
-    private bool gremlinWasCreatedHandlerCalled = false;
+    private bool chestCreatedHandlerCalled = false;
     [SerializeField]
     Transform arrow;
 
@@ -15,17 +15,17 @@ namespace TimeManagerEngine
     private void WaitChest()
     {
       HideCurrent();
-      this.gremlinWasCreatedHandlerCalled = false;
+      this.chestCreatedHandlerCalled = false;
 
-      EnemyManager.I.chestCreated_event += this.GremlinWasCreated_handler;
+      EnemyManager.I.chestCreated_event += this.ChestCreated_handler;
       EnemyManager.I.chestDestoyed += this.Next;
     }
 
     void OnDisable()
     {
-      if (!this.gremlinWasCreatedHandlerCalled && EnemyManager.Inited)
+      if (!this.chestCreatedHandlerCalled && EnemyManager.Inited)
       {
-        EnemyManager.I.chestCreated_event -= this.GremlinWasCreated_handler;
+        EnemyManager.I.chestCreated_event -= this.ChestCreated_handler;
       }
       if (EnemyManager.Inited)
       {
@@ -54,13 +54,13 @@ namespace TimeManagerEngine
       GameGUIManager.I.UIBlockerSetActive(false);
     }
 
-    private void GremlinWasCreated_handler(Chest chest)
+    private void ChestCreated_handler(Chest chest)
     {
-      this.gremlinWasCreatedHandlerCalled = true;
+      this.chestCreatedHandlerCalled = true;
 
       GameGUIManager.I.UIBlockerSetActive(true);
 
-      EnemyManager.I.chestCreated_event -= this.GremlinWasCreated_handler;
+      EnemyManager.I.chestCreated_event -= this.ChestCreated_handler;
 
       this.arrow.gameObject.SetActive(true);
       tip.gameObject.SetActive(true);
