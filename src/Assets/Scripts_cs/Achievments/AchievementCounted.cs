@@ -10,8 +10,7 @@ namespace TimeManagerEngine
 		public bool Taked;
 
 		/// <summary>
-		/// How many times it takes: once, as the texts say and the shipped levels hold (one stone circle, one map piece,
-		/// one garden tree, three chests).
+		/// How many times it takes: once, as the achievements' texts say.
 		/// </summary>
 		public static int Goal(AchievementType type)
 		{

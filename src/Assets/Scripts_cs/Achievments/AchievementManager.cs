@@ -194,11 +194,11 @@ namespace TimeManagerEngine
 			{
 				if (wqLocalSingletonBehaviour<TaskManager>.I.taskAmount[i] <= wqLocalSingletonBehaviour<TaskManager>.I.taskHaveAmount[i])
 				{
-					if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == 34)
+					if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.enable_portal)
 					{
 						EarnAchievement(AchievementType.Wizard);
 					}
-					if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == 32
+					if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.take_seed
 						&& Player.I.CurrentLevel == 38)
 					{
 						EarnAchievement(AchievementType.FifthSeed);

@@ -35,7 +35,7 @@ namespace TimeManagerEngine{
 
 		protected override void Awake ()
 		{
-			_camera = FindObjectOfType<tk2dCamera>() as tk2dCamera;
+			_camera = FindObjectOfType<tk2dCamera>();
 			base.Awake ();
 		}
 
@@ -75,7 +75,7 @@ namespace TimeManagerEngine{
 			HideAll();
 			currObj = obj;
 			neededResources.Clear();
-			for( i = 0; i < 12; i++ )
+			for( i = 0; i < (int)ResourceType.Res_MaxIndex; i++ )
 			{
 				if( Player.Instance.ResourcesHave[i] < resNeed[i] )
 				{

@@ -60,7 +60,7 @@ namespace TimeManagerEngine{
 			textGive.text = LocalizationManager.GetLocalizedString(giveLabel);
 			textGive.Commit();
 			counter = 0;
-			for (i = 0; i < 12; i++)
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 			{			
 				if ( give[i] > 0) 
 				{
@@ -81,7 +81,7 @@ namespace TimeManagerEngine{
 			}
 			
 			resIndexes.Clear();
-			for (i = 0; i < 12; i++) 
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++) 
 			{			
 				if (need[i] > 0) 
 				{

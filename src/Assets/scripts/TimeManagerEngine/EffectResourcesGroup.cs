@@ -13,7 +13,7 @@ namespace TimeManagerEngine
 			EffectBase nextEffect = null;
 			EffectResource curEffect = null;
 			UnityEngine.Vector3 effectPos = UnityEngine.Vector3.zero;
-			for (int i = 0; i < 12; i++)
+			for (int i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 			{
 				if (res[i] > 0)
 				{
@@ -23,11 +23,7 @@ namespace TimeManagerEngine
 					curEffect.value.text = res[i].ToString();
 					if (type == EffectType.kEffect_FallDownResource)
 					{
-						tk2dTextMesh value = curEffect.value;
-						string[] obj = new string[2] { "-", null };
-						int num = res[i];
-						obj[1] = num.ToString();
-						value.text = string.Concat(obj);
+						curEffect.value.text = "-" + res[i].ToString();
 					}
 					curEffect.value.Commit();
 					effectPos = objPos;

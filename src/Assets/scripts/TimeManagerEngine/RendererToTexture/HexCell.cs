@@ -116,13 +116,13 @@ namespace TimeManagerEngine
 			string spriteName = string.Empty;
 			switch (cellType)
 			{
-			case 1:
+			case HexCellType.kCell_Road:
 				spriteName = "road" + cellTileIndex.ToString("D6");
 				break;
-			case 2:
+			case HexCellType.kCell_Water:
 				spriteName = "water" + cellTileIndex.ToString("D6");
 				break;
-			case 3:
+			case HexCellType.kCell_Ground:
 				spriteName = "ground" + cellTileIndex.ToString("D6");
 				break;
 			}

@@ -30,7 +30,7 @@ namespace TimeManagerEngine
 		{
 		}
 
-		private void CalculateNeigbours()
+		private void CalculateNeighbours()
 		{
 			for (i = 0; i < rowsCount; i++)
 			{
@@ -70,7 +70,7 @@ namespace TimeManagerEngine
 			{
 				for (j = 0; j < columnsCount; j++)
 				{
-					cells[i][j].CellType = 0;
+					cells[i][j].CellType = HexCellType.kCell_Grass;
 					cells[i][j].CellTileIndex = 0;
 				}
 			}

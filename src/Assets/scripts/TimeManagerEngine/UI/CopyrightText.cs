@@ -11,14 +11,14 @@ namespace TimeManagerEngine
 
 		private void Start()
 		{
-			if ((bool)copyrightText)
+			if (copyrightText)
 			{
 				copyrightText.text = wqGlobalSingletonBehaviour<ProjectSettings>.I.copyright;
 				copyrightText.Commit();
 				return;
 			}
 			m_CopyrightText = GetComponent<Text>();
-			if ((bool)m_CopyrightText)
+			if (m_CopyrightText)
 			{
 				m_CopyrightText.text = wqGlobalSingletonBehaviour<ProjectSettings>.I.copyright;
 			}

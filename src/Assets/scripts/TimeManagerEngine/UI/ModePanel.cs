@@ -10,16 +10,16 @@ namespace TimeManagerEngine
 		{
 			if (normalMode.IsOn && relaxMode.IsOn)
 			{
-				Player.Instance.CurrentMode = (toggle == normalMode) ? 0 : 1;
+				Player.Instance.CurrentMode = (toggle == normalMode) ? GameMode.Normal : (int)AppModes.free;
 			}
-			normalMode.IsOn = Player.Instance.CurrentMode == 0;
-			relaxMode.IsOn = Player.Instance.CurrentMode == 1;
+			normalMode.IsOn = Player.Instance.CurrentMode == GameMode.Normal;
+			relaxMode.IsOn = Player.Instance.CurrentMode == (int)AppModes.free;
 		}
 
 		protected override void OnStartShow()
 		{
-			normalMode.IsOn = Player.Instance.CurrentMode == 0;
-			relaxMode.IsOn = Player.Instance.CurrentMode == 1;
+			normalMode.IsOn = Player.Instance.CurrentMode == GameMode.Normal;
+			relaxMode.IsOn = Player.Instance.CurrentMode == (int)AppModes.free;
 			base.OnStartShow();
 		}
 

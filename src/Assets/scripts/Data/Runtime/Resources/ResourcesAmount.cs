@@ -6,7 +6,7 @@ namespace TimeManagerEngine
 {
 	public class ResourcesAmount
 	{
-		int[] resources = new int[12];
+		int[] resources = new int[(int)ResourceType.Res_MaxIndex];
 		int i;
 
 		public ResourcesAmount()
@@ -16,7 +16,7 @@ namespace TimeManagerEngine
 
 		public ResourcesAmount(ResourcesAmount clone) : this()
 		{
-			for(i = 0; i < 12; i++)
+			for(i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 			{
 				resources[i] = clone[i];
 			}
@@ -46,7 +46,7 @@ namespace TimeManagerEngine
 
 		public void Clear()
 		{
-			for(i = 0; i < 12; i++)
+			for(i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 			{
 				resources[i] = 0;
 			}
@@ -55,11 +55,11 @@ namespace TimeManagerEngine
 		// Методы для проверки на возпожность "Сделать"
 		public bool IsEnoughResources(ResourcesAmount resourcesToDecrease, bool ignoreWorkers = false)
 		{
-			for(i = 0; i < 12; i++)
+			for(i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 			{
 				if(resources[i] < resourcesToDecrease[i])
 				{
-					if(ignoreWorkers && (i == 5 || i == 7 || i == 6 || i == 8 || i == 11))
+					if(ignoreWorkers && (i == (int)ResourceType.Res_Worker || i == (int)ResourceType.Res_Wizard || i == (int)ResourceType.Res_Fireman || i == (int)ResourceType.Res_Humorist || i == (int)ResourceType.Res_Claire))
 					{
 						continue;
 					}
@@ -87,7 +87,7 @@ namespace TimeManagerEngine
 
 		public void AddResources(ResourcesAmount resourcesToAdd)
 		{
-			for(i = 0; i < 12; i++)
+			for(i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 			{
 				resources[i] = resources[i] + resourcesToAdd[i];
 			}
@@ -97,7 +97,7 @@ namespace TimeManagerEngine
 		{
 			if(IsEnoughResources(resourcesToDecrease) || forced)
 			{
-				for(i = 0; i < 12; i++)
+				for(i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 				{
 					resources[i] = resources[i] - resourcesToDecrease[i];
 				}
@@ -116,9 +116,9 @@ namespace TimeManagerEngine
 
 		public ResourcesAmount ResetAllButWorkers()
 		{
-			for(i = 0; i < 12; i++)
+			for(i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 			{
-				if(i == 5 || i == 7 || i == 6 || i == 8)
+				if(i == (int)ResourceType.Res_Worker || i == (int)ResourceType.Res_Wizard || i == (int)ResourceType.Res_Fireman || i == (int)ResourceType.Res_Humorist)
 				{
 					continue;
 				}
@@ -147,53 +147,53 @@ namespace TimeManagerEngine
 		}
 
 		public int food {
-			get { return resources[0]; }
-			set { resources[0] = value; }
+			get { return resources[(int)ResourceType.Res_Food]; }
+			set { resources[(int)ResourceType.Res_Food] = value; }
 		}
 
 		public int wood {
-			get { return resources[1]; }
-			set { resources[1] = value; }
+			get { return resources[(int)ResourceType.Res_Wood]; }
+			set { resources[(int)ResourceType.Res_Wood] = value; }
 		}
 
 		public int map {
-			get { return resources[4]; }
-			set { resources[4] = value; }
+			get { return resources[(int)ResourceType.Res_Map]; }
+			set { resources[(int)ResourceType.Res_Map] = value; }
 		}
 
 		public int stone {
-			get { return resources[2]; }
-			set { resources[2] = value; }
+			get { return resources[(int)ResourceType.Res_Stone]; }
+			set { resources[(int)ResourceType.Res_Stone] = value; }
 		}
 
 		public int gem {
-			get { return resources[3]; }
-			set { resources[3] = value; }
+			get { return resources[(int)ResourceType.Res_Gem]; }
+			set { resources[(int)ResourceType.Res_Gem] = value; }
 		}
 
 		public int worker {
-			get { return resources[5]; }
-			set { resources[5] = value; }
+			get { return resources[(int)ResourceType.Res_Worker]; }
+			set { resources[(int)ResourceType.Res_Worker] = value; }
 		}
 
 		public int claire {
-			get { return resources[11]; }
-			set { resources[11] = value; }
+			get { return resources[(int)ResourceType.Res_Claire]; }
+			set { resources[(int)ResourceType.Res_Claire] = value; }
 		}
 
 		public int fireman {
-			get { return resources[6]; }
-			set { resources[6] = value; }
+			get { return resources[(int)ResourceType.Res_Fireman]; }
+			set { resources[(int)ResourceType.Res_Fireman] = value; }
 		}
 
 		public int wizard {
-			get { return resources[7]; }
-			set { resources[7] = value; }
+			get { return resources[(int)ResourceType.Res_Wizard]; }
+			set { resources[(int)ResourceType.Res_Wizard] = value; }
 		}
 
 		public int humorist {
-			get { return resources[8]; }
-			set { resources[8] = value; }
+			get { return resources[(int)ResourceType.Res_Humorist]; }
+			set { resources[(int)ResourceType.Res_Humorist] = value; }
 		}
 	}
 }

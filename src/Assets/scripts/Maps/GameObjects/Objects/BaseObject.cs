@@ -272,7 +272,7 @@ namespace TimeManagerEngine
 			}
 			else if (GameConsts.IsMagicTree(objType))
 			{
-				return "magic_tree" + ("_bed");
+				return "magic_tree_bed";
 			}
 			else if (GameConsts.IsFarm(objType))
 			{
@@ -281,8 +281,7 @@ namespace TimeManagerEngine
 			}
 			else if (GameConsts.IsWaterColumn(objType))
 			{
-				string name = "water_column_" + 1;
-				return name;
+				return "water_column_1";
 			}
 			else if (GameConsts.IsDeadTree(objType))
 			{
