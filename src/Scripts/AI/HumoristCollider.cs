@@ -6,9 +6,9 @@ namespace TimeManagerEngine
 	{
 		public Humorist m_UnitReference;
 
-		void OnTriggerEnter(Collider _productionBuilding)
+		void OnTriggerEnter(Collider other)
 		{
-			ProductionBuilding pb = _productionBuilding.gameObject.GetComponent<ProductionBuilding>();
+			ProductionBuilding pb = other.gameObject.GetComponent<ProductionBuilding>();
 			if (pb == null)
 				return;
 
@@ -16,9 +16,9 @@ namespace TimeManagerEngine
 				pb.CurrentHumorist = m_UnitReference;
 		}
 
-		void OnTriggerExit(Collider _productionBuilding)
+		void OnTriggerExit(Collider other)
 		{
-			ProductionBuilding pb = _productionBuilding.gameObject.GetComponent<ProductionBuilding>();
+			ProductionBuilding pb = other.gameObject.GetComponent<ProductionBuilding>();
 			if (pb == null)
 				return;
 			

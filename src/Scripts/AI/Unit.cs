@@ -97,11 +97,11 @@ namespace TimeManagerEngine
 			aPath.Add(workPathPoint);
 		}
 
-		public virtual void StartRunToWorkObject(BaseObject objTowork)
+		public virtual void StartRunToWorkObject(BaseObject objToWork)
 		{
 			Schedule.RemoveAction(RunToHouse);
 			animationRelatedObjects.Do(a => { a.SetActive(false); });
-			target = objTowork;
+			target = objToWork;
 			curPath = GetPathToObject(target);
 			RunToWorkObject(OnWorkObjectReached);
 		}

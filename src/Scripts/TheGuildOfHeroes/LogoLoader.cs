@@ -13,21 +13,21 @@ namespace TimeManagerEngine
 		{
 		    this.lang = wqGlobalSingletonBehaviour<ProjectSettings>.I.language;
 		    collector = "";
-		    string text = Path.Combine(Application.streamingAssetsPath, $"Localization/game_logo{collector}.png");
+		    string logoPath = Path.Combine(Application.streamingAssetsPath, $"Localization/game_logo{collector}.png");
             if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
             {
-                if (!text.Contains("://"))
+                if (!logoPath.Contains("://"))
                 {
-                    text = "file://" + text;
+                    logoPath = "file://" + logoPath;
                 }
-                WWW logoWWW = new WWW(text);
+                WWW logoWWW = new WWW(logoPath);
                 yield return logoWWW;
                 logoRender.material.mainTexture = logoWWW.texture;
             }
             else
             {
                 Texture2D texture = new Texture2D(4, 4);
-                FileStream fs = new FileStream(text, FileMode.Open, FileAccess.Read);
+                FileStream fs = new FileStream(logoPath, FileMode.Open, FileAccess.Read);
                 byte[] imageData = new byte[fs.Length];
                 fs.Read(imageData, 0, (int)fs.Length);
                 fs.Close();

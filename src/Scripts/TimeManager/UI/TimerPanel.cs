@@ -19,7 +19,7 @@ namespace TimeManagerEngine
 		
 
 		float[] progressValue = new float[] { 0.5f, 0.2f, 0f};
-		bool[] isNeedHidding = new bool[] { true, true, true };
+		bool[] isNeedHiding = new bool[] { true, true, true };
 		bool[] isNeedAnimating = new bool[] { true, true, true };
 		bool[] isNeedAlert = new bool[] { true, true, true };
 
@@ -66,72 +66,72 @@ namespace TimeManagerEngine
 
 				levelTime += updateStepSeconds;
 
-				if (isNeedAnimating[0] && offLevelTimeToAnim > wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 - levelTime)
+				if (isNeedAnimating[0] && offLevelTimeToAnim > wqLocalSingletonBehaviour<TaskManager>.Instance.endConditionAmount03 - levelTime)
 				{
 					starsAnims[0].Play();
 					isNeedAnimating[0] = false;
 				}
-				else if (isNeedAnimating[1] && offLevelTimeToAnim > wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 - levelTime)
+				else if (isNeedAnimating[1] && offLevelTimeToAnim > wqLocalSingletonBehaviour<TaskManager>.Instance.endConditionAmount02 - levelTime)
 				{
 					starsAnims[1].Play();
 					isNeedAnimating[1] = false;
 				}
-				else if (isNeedAnimating[2] && offLevelTimeToAnim > wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 - levelTime)
+				else if (isNeedAnimating[2] && offLevelTimeToAnim > wqLocalSingletonBehaviour<TaskManager>.Instance.endConditionAmount01 - levelTime)
 				{
 					starsAnims[2].Play();
 					isNeedAnimating[2] = false;
 				}
 
-				if (isNeedAlert[0] && levelTime + alertDelaySeconds >= wqLocalSingletonBehaviour<TaskManager>.I.endCodtitionAmount03)
+				if (isNeedAlert[0] && levelTime + alertDelaySeconds >= wqLocalSingletonBehaviour<TaskManager>.I.endConditionAmount03)
 				{
 					isNeedAlert[0] = false;
 					wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_clocking);
 				}
-				if (isNeedAlert[1] && levelTime + alertDelaySeconds >= wqLocalSingletonBehaviour<TaskManager>.I.endCodtitionAmount02)
+				if (isNeedAlert[1] && levelTime + alertDelaySeconds >= wqLocalSingletonBehaviour<TaskManager>.I.endConditionAmount02)
 				{
 					isNeedAlert[1] = false;
 					wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_clocking);
 				}
-				if (isNeedAlert[2] && levelTime + alertDelaySeconds >= wqLocalSingletonBehaviour<TaskManager>.I.endCodtitionAmount01)
+				if (isNeedAlert[2] && levelTime + alertDelaySeconds >= wqLocalSingletonBehaviour<TaskManager>.I.endConditionAmount01)
 				{
 					isNeedAlert[2] = false;
 					wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_clocking);
 				}
 					
 
-				if (isNeedHidding[0] && levelTime >= wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03)
+				if (isNeedHiding[0] && levelTime >= wqLocalSingletonBehaviour<TaskManager>.Instance.endConditionAmount03)
 				{
 					Player.Instance.currStarsAmount = 2;
-					isNeedHidding[0] = false;
+					isNeedHiding[0] = false;
 					StartCoroutine(IE_HideStar(0));
 					currIndex = 1;
 				}
-				else if (isNeedHidding[1] && levelTime >= wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02)
+				else if (isNeedHiding[1] && levelTime >= wqLocalSingletonBehaviour<TaskManager>.Instance.endConditionAmount02)
 				{
 					Player.Instance.currStarsAmount = 1;
-					isNeedHidding[1] = false;
+					isNeedHiding[1] = false;
 					StartCoroutine(IE_HideStar(1));
 					currIndex = 2;
 				}
-				else if (isNeedHidding[2] && levelTime >= wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01)
+				else if (isNeedHiding[2] && levelTime >= wqLocalSingletonBehaviour<TaskManager>.Instance.endConditionAmount01)
 				{
 					Player.Instance.currStarsAmount = 0;
-					isNeedHidding[2] = false;
+					isNeedHiding[2] = false;
 					StartCoroutine(IE_HideStar(2));
 					currIndex = 3;
 				}
 
 				if (currIndex == 0)
 				{
-					timeProgress.Value = 1 - (1 - progressValue[currIndex]) * (levelTime / wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03);
+					timeProgress.Value = 1 - (1 - progressValue[currIndex]) * (levelTime / wqLocalSingletonBehaviour<TaskManager>.Instance.endConditionAmount03);
 				}
 				else if (currIndex == 1)
 				{
-					timeProgress.Value = progressValue[currIndex - 1] - (progressValue[currIndex - 1] - progressValue[currIndex]) * (levelTime - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03) / (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03);
+					timeProgress.Value = progressValue[currIndex - 1] - (progressValue[currIndex - 1] - progressValue[currIndex]) * (levelTime - wqLocalSingletonBehaviour<TaskManager>.Instance.endConditionAmount03) / (wqLocalSingletonBehaviour<TaskManager>.Instance.endConditionAmount02 - wqLocalSingletonBehaviour<TaskManager>.Instance.endConditionAmount03);
 				}
 				else if (currIndex == 2)
 				{
-					timeProgress.Value = progressValue[currIndex - 1] - (progressValue[currIndex - 1] - progressValue[currIndex]) * (levelTime - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02) / (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02);
+					timeProgress.Value = progressValue[currIndex - 1] - (progressValue[currIndex - 1] - progressValue[currIndex]) * (levelTime - wqLocalSingletonBehaviour<TaskManager>.Instance.endConditionAmount02) / (wqLocalSingletonBehaviour<TaskManager>.Instance.endConditionAmount01 - wqLocalSingletonBehaviour<TaskManager>.Instance.endConditionAmount02);
 				}
 				else if (currIndex == 3)
 				{

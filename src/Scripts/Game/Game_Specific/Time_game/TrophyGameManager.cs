@@ -17,7 +17,7 @@ public class Trophy : ScriptableObject
     public int Level => _level;
     public TrophyType TrophyType => _trophyType;
     public string LocalizationHeader => _localizationHeader;
-    public string LocalizationdDescription => _localizationDescription;
+    public string LocalizationDescription => _localizationDescription;
     public bool Taked { get => _taked; set => _taked = value; }
 }
 

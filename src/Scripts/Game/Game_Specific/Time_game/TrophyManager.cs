@@ -63,7 +63,7 @@ public class TrophyManager : wqLocalSingletonBehaviour<TrophyManager>
             _trophyTooltip.transform.localPosition = position + _tooltipOffset;
         }
   
-        _trophyTooltip.SetTooltipText(trophy.LocalizationHeader, trophy.LocalizationdDescription);
+        _trophyTooltip.SetTooltipText(trophy.LocalizationHeader, trophy.LocalizationDescription);
     }
     /// <summary>
     /// Прячет подсказку.

@@ -172,7 +172,7 @@ public class AudioManager : wqGlobalSingletonBehaviour<AudioManager>
 			gameMusicPlayingNow = false;
 		}
 		if(currentPlayingMusicClip != null)
-			yield return StartCoroutine(MusicFadeIn());
+			yield return StartCoroutine(MusicFadeOut());
 		
 		while (true)
 		{
@@ -185,10 +185,10 @@ public class AudioManager : wqGlobalSingletonBehaviour<AudioManager>
 				musicSource.Play();
 			}			
 			
-			yield return StartCoroutine(MusicFadeOut());
+			yield return StartCoroutine(MusicFadeIn());
 			
 			yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - FADE_TIME_SECONDS * 2);
-			yield return StartCoroutine(MusicFadeIn());
+			yield return StartCoroutine(MusicFadeOut());
 		}
 	}
 
@@ -207,7 +207,7 @@ public class AudioManager : wqGlobalSingletonBehaviour<AudioManager>
         if (musicCoroutine != null)
         {
             StopCoroutine(musicCoroutine);
-            yield return StartCoroutine(MusicFadeIn());
+            yield return StartCoroutine(MusicFadeOut());
             musicCoroutine = null;
         }
 
@@ -286,16 +286,16 @@ public class AudioManager : wqGlobalSingletonBehaviour<AudioManager>
                 musicSource.volume = 0.0f;
                 musicSource.Play();
 
-                yield return StartCoroutine(MusicFadeOut());
-                yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length);
                 yield return StartCoroutine(MusicFadeIn());
+                yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length);
+                yield return StartCoroutine(MusicFadeOut());
             }
 
             yield return new WaitForSeconds(SILENCE_TIME_SECONDS);
         }
     }
 
-	private IEnumerator MusicFadeIn()
+	private IEnumerator MusicFadeOut()
 	{
 		float elapsedTime = 0.0f;
 		
@@ -313,7 +313,7 @@ public class AudioManager : wqGlobalSingletonBehaviour<AudioManager>
 		musicSource.volume = 0.0f;
 	}
 	
-	private IEnumerator MusicFadeOut()
+	private IEnumerator MusicFadeIn()
 	{
 		float elapsedTime = 0.0f;
 		float cachedVolume = musicSource.volume;

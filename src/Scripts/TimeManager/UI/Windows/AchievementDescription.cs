@@ -29,10 +29,10 @@ namespace TimeManagerEngine
 
 			// to not go out of the screen bounds
 			Vector3 pos = targetObj.transform.position;
-			float screenResoltution = _camera.TargetResolution.x / _camera.TargetResolution.y;
+			float ratio = _camera.TargetResolution.x / _camera.TargetResolution.y;
 
 			// ratio 16:9
-			if (screenResoltution > 1.76f && screenResoltution < 1.78f)
+			if (ratio > 1.76f && ratio < 1.78f)
 			{
 				pos.x = Mathf.Clamp(pos.x, -_camera.NativeResolution.x / 2, _camera.NativeResolution.x / 2);
 				pos.y = Mathf.Clamp(pos.y, -_camera.NativeResolution.y / 2, _camera.NativeResolution.y / 2);

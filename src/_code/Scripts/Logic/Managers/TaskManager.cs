@@ -13,9 +13,9 @@ namespace TimeManagerEngine
 		[HideInInspector]public int[] taskAmount = new int[maxNumTasks];
         [HideInInspector]public int[] taskHaveAmount = new int[maxNumTasks];
         [HideInInspector]public int endConditionAmountTotal;
-        [HideInInspector]public int endCodtitionAmount03;
-        [HideInInspector]public int endCodtitionAmount02;
-        [HideInInspector]public int endCodtitionAmount01;
+        [HideInInspector]public int endConditionAmount03;
+        [HideInInspector]public int endConditionAmount02;
+        [HideInInspector]public int endConditionAmount01;
 
 		Dictionary<int, ResourceType> resoursesIndexes = new Dictionary<int, ResourceType>();
 		Dictionary<int, ObjectType> objectsIndexes = new Dictionary<int, ObjectType>();
@@ -33,9 +33,9 @@ namespace TimeManagerEngine
         public void ClearAll()
         {
             endConditionAmountTotal = 0;
-            endCodtitionAmount03 = 0;
-            endCodtitionAmount02 = 0;
-            endCodtitionAmount01 = 0;
+            endConditionAmount03 = 0;
+            endConditionAmount02 = 0;
+            endConditionAmount01 = 0;
 
             for(int i = 0; i < maxNumTasks; i++)
             {
@@ -55,9 +55,9 @@ namespace TimeManagerEngine
 		public void LoadData(LDStartCondition start_condition, LDEndCondition end_condition, List<LDTask> level_tasks)
         {
             endConditionAmountTotal = end_condition.end_condition_total;
-            endCodtitionAmount03 = end_condition.end_condition_amount03;
-            endCodtitionAmount02 = end_condition.end_condition_amount02;
-            endCodtitionAmount01 = Mathf.Max(end_condition.end_condition_amount01, endConditionAmountTotal);
+            endConditionAmount03 = end_condition.end_condition_amount03;
+            endConditionAmount02 = end_condition.end_condition_amount02;
+            endConditionAmount01 = Mathf.Max(end_condition.end_condition_amount01, endConditionAmountTotal);
 
             for (int i = 0; i < level_tasks.Count; i++)
             {
