@@ -23,7 +23,7 @@ namespace TimeManagerEngine
 
 		public void SpawnCastEffect()
 		{
-			ParticleSystem ef = (GameObject.Instantiate (effect_cast.gameObject) as GameObject).GetComponent<ParticleSystem>();
+			ParticleSystem ef = GameObject.Instantiate (effect_cast.gameObject).GetComponent<ParticleSystem>();
 
 			ef.transform.position = target.transform.position + new Vector3(0, 0, -10);
 			ef.gameObject.SetActive (true);

@@ -31,11 +31,11 @@ namespace TimeManagerEngine
 			animationRelatedObjects.Add(bag);
 		}
 
-		public override void StartRunToWorkObject(BaseObject objTowork)
+		public override void StartRunToWorkObject(BaseObject objToWork)
 		{
 			ico_res.gameObject.SetActive(false);
 			bag.SetActive(false);
-			base.StartRunToWorkObject(objTowork);
+			base.StartRunToWorkObject(objToWork);
 		}
 
 		protected override void CallSoundAccordingToAnimation(string animName)
@@ -52,7 +52,7 @@ namespace TimeManagerEngine
 
             if (reward.haveResources)
             {
-                for (int i = 0; i <= 4; i++)
+                for (int i = 0; i <= (int)ResourceType.Res_Map; i++)
                 {
                     if (reward[i] != 0)
                     {

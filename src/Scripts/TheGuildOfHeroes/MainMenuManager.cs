@@ -37,14 +37,14 @@ namespace TimeManagerEngine
             }
             if (Player.Instance.SystemCursor) 
 			{
-				Cursor.SetCursor((Texture2D)null, Vector2.zero, CursorMode.Auto);
+				Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);
 			}
 			 
 			else
 			{
 				Cursor.SetCursor(wqGlobalSingletonBehaviour<ProjectSettings>.I.cursorTexture, Vector2.zero, CursorMode.Auto);
 			}
-			if ((bool) gameNameText) {
+			if (gameNameText) {
 				gameNameText.SetActive (wqGlobalSingletonBehaviour<ProjectSettings>.I.showLocalizedGameName);
 			}
 			

@@ -14,7 +14,7 @@ namespace TimeManagerEngine
 
         public override void Init(ObjectType objType)
         {
-            farmType = (FarmType) ((int) objType - 43);
+            farmType = (FarmType) (objType - ObjectType.Obj_Farm01);
             isDestroyed = additionalInfo_1 == 1;
             productionCompleted = false;
 
@@ -68,7 +68,7 @@ namespace TimeManagerEngine
         
         private void HandleOnFinishEffect()
         {
-            isEffectPlaying = false;;
+            isEffectPlaying = false;
         }
 
         public virtual void Restore()

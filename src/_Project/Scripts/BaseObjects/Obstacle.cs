@@ -129,7 +129,7 @@ namespace TimeManagerEngine
         public void FernOpened()
         {
             fernAnimator.SetBool(kIsOpenedBoolName, true);
-            ((Collider) GetComponent<MeshCollider>()).enabled = false;
+            GetComponent<MeshCollider>().enabled = false;
             StartCoroutine(FernIdle());
         }
 
