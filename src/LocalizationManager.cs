@@ -45,7 +45,7 @@ namespace TimeManagerEngine
             string txt = "";
             int pos = 0;
             string path = Path.Combine(Application.streamingAssetsPath, localizationFilesPath);
-            string json = "";
+            string csv = "";
             Debug.Log(path);
             if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
             {
@@ -55,34 +55,34 @@ namespace TimeManagerEngine
                 }
                 WWW www = new WWW(path);
                 yield return www;
-                json = www.text;
+                csv = www.text;
             }
             else
             {
                 try
                 {
-                    json = System.IO.File.ReadAllText(path);
+                    csv = System.IO.File.ReadAllText(path);
                 }
                 catch (System.Exception e)
                 {
                     Debug.Log(e);
-                    json =
+                    csv =
                         System.IO.File.ReadAllText(
                             Path.Combine(Application.streamingAssetsPath, "Localization/string_table.csv"));
                 }
             }
-            while (json.Length > 0)
+            while (csv.Length > 0)
             {
-                pos = json.IndexOf("\n");
+                pos = csv.IndexOf("\n");
                 if (pos != -1)
                 {
-                    txt = json.Substring(0, pos);
-                    json = json.Remove(0, pos + 1);
+                    txt = csv.Substring(0, pos);
+                    csv = csv.Remove(0, pos + 1);
                 }
                 else
                 {
-                    txt = json;
-                    json = json.Remove(0);
+                    txt = csv;
+                    csv = csv.Remove(0);
                 }
                 pos = txt.IndexOf(",");
                 if ((pos != -1) && (pos != 0))
@@ -113,11 +113,11 @@ namespace TimeManagerEngine
                         }
                         else
                         {
-                            pos = json.IndexOf("@");
+                            pos = csv.IndexOf("@");
                             if (pos != -1)
                             {
-                                txt = txt + "\n" + json.Substring(0, pos);
-                                json = json.Remove(0, pos + 1);
+                                txt = txt + "\n" + csv.Substring(0, pos);
+                                csv = csv.Remove(0, pos + 1);
                             }
                             txt = txt.Replace("@", string.Empty);
                         }
@@ -136,21 +136,21 @@ namespace TimeManagerEngine
                             count++;
                             gradientSearch = gradientSearch.Remove(0, pos + 1);
                         }
-                        int coLOR = count;
+                        int colorIndex = count;
                         if (count > 2)
                         {
-                            coLOR = 4;
+                            colorIndex = 4;
                         }
                         gradientSearch = txt;
                         txt = "";
                         while ((pos = gradientSearch.IndexOf("\n")) != -1)
                         {
-                            txt = txt + "^" + coLOR.ToString();
+                            txt = txt + "^" + colorIndex.ToString();
                             txt += gradientSearch.Substring(0, pos + 1);
                             gradientSearch = gradientSearch.Remove(0, pos + 1);
-                            coLOR++;
+                            colorIndex++;
                         }
-                        txt = txt + "^" + coLOR.ToString() + gradientSearch;
+                        txt = txt + "^" + colorIndex.ToString() + gradientSearch;
                     }
 
                     txt = txt.Replace("<color0>", "^0");

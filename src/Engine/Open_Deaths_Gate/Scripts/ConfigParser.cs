@@ -24,19 +24,19 @@ namespace TimeManagerEngine
 
                 if (!string.IsNullOrEmpty(parts[0]))
                 {
-                    ODActionResources recordActions = new ODActionResources();
-                    recordActions.name = parts[0];
-                    recordActions.humorist = getInt(parts[1]);
-                    recordActions.worker = getInt(parts[2]);
-                    recordActions.wizard = getInt(parts[3]);
-                    recordActions.fireman = getInt(parts[4]);
-                    recordActions.food = getInt(parts[5]);
-                    recordActions.wood = getInt(parts[6]);
-                    recordActions.stone = getInt(parts[7]);
-                    recordActions.gem = getInt(parts[8]);
-                    recordActions.time = getInt(parts[9]);
+                    ODActionResources recordCosts = new ODActionResources();
+                    recordCosts.name = parts[0];
+                    recordCosts.humorist = getInt(parts[1]);
+                    recordCosts.worker = getInt(parts[2]);
+                    recordCosts.wizard = getInt(parts[3]);
+                    recordCosts.fireman = getInt(parts[4]);
+                    recordCosts.food = getInt(parts[5]);
+                    recordCosts.wood = getInt(parts[6]);
+                    recordCosts.stone = getInt(parts[7]);
+                    recordCosts.gem = getInt(parts[8]);
+                    recordCosts.time = getInt(parts[9]);
 
-                    configData.costs.actions_resources.Add(recordActions);
+                    configData.costs.actions_resources.Add(recordCosts);
 
                     ODActionResources recordGives = new ODActionResources();
                     recordGives.name = parts[0];

@@ -154,9 +154,9 @@ namespace TimeManagerEngine {
                 boosts[BoostType.DestroyBlocker].isAvailable = false;
                 return;
             }
-            var rndTile = UnityEngine.Random.Range(0, _obstacles.Count);
-            _obstacles[rndTile].DestroyObstacle();
-            _obstacles.Remove(_obstacles[rndTile]);
+            var rndIndex = UnityEngine.Random.Range(0, _obstacles.Count);
+            _obstacles[rndIndex].DestroyObstacle();
+            _obstacles.Remove(_obstacles[rndIndex]);
         }
 
         private void PlayBoostSound(BoostType boostType) {

@@ -39,11 +39,11 @@ namespace TimeManagerEngine
 		public void OnButtonOk_Clicked()
 		{
 
-            string text = this.nameInput.Text.Trim();
+            string playerName = this.nameInput.Text.Trim();
             
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(playerName))
 			{
-				if (Player.Instance.Ids.Contains(text))
+				if (Player.Instance.Ids.Contains(playerName))
 				{
                     GUIPanelsParams.messageTitle = LocalizationManager.GetLocalizedString("profiles_txt_header_error");
                     GUIPanelsParams.messageBody = LocalizationManager.GetLocalizedString("profiles_dlg_exist");
@@ -53,7 +53,7 @@ namespace TimeManagerEngine
                     return;
 				}
 
-				Player.I.AddPlayer(text);
+				Player.I.AddPlayer(playerName);
 			}
             else
             {

@@ -19,9 +19,9 @@ namespace TimeManagerEngine
 		private void Start()
 		{
 			this.cachedPlayerLabels = new Dictionary<tk2dUIItem, tk2dTextMesh>();
-			foreach (tk2dTextMesh current in this.playersElements)
+			foreach (tk2dTextMesh label in this.playersElements)
 			{
-				this.cachedPlayerLabels.Add(((Component)current).GetComponent<tk2dUIItem>(), current);
+				this.cachedPlayerLabels.Add(label.GetComponent<tk2dUIItem>(), label);
 			}
 		}
 
@@ -40,12 +40,12 @@ namespace TimeManagerEngine
 				playersElements[i].gameObject.SetActive(false);            
 			}
 			i = 0;
-			foreach (string current in Player.Instance.Ids)
+			foreach (string id in Player.Instance.Ids)
 			{
 				if (i < Player.Instance.Ids.Count)
 				{
 					this.playersElements[i].gameObject.SetActive(true);
-					this.playersElements[i].text = current;
+					this.playersElements[i].text = id;
 					this.elementsBorders[i].SetActive(this.playersElements[i].text.Equals(Player.Instance.SelectedId));
 				}
 				else

@@ -47,8 +47,8 @@ namespace TimeManagerEngine
 
         public void HandleOnMapButtonUpdate()
         {
-            Player i = Player.Instance;
-            if (i.MaxAvailableLevel < this.levelNum)
+            Player player = Player.Instance;
+            if (player.MaxAvailableLevel < this.levelNum)
             {
                 this.buttonSprite.SetSprite(this.mapButtonAtlas, "spot_1");
                 this.flag.SetActive(false);
@@ -58,15 +58,15 @@ namespace TimeManagerEngine
             {
                 if (MetaMapManager.I.GetCurrentLevel() != this.levelNum)
                 {
-                    if (i.levelStars[this.levelNum - 1] >= 3)
+                    if (player.levelStars[this.levelNum - 1] >= 3)
                     {
                         this.buttonSprite.SetSprite(this.mapButtonAtlas, "spot_5");
                     } 
-                    else if (i.levelStars[this.levelNum - 1] == 2)
+                    else if (player.levelStars[this.levelNum - 1] == 2)
                     {
                         this.buttonSprite.SetSprite(this.mapButtonAtlas, "spot_4");
                     }
-                    else if (i.levelStars[this.levelNum - 1] == 1)
+                    else if (player.levelStars[this.levelNum - 1] == 1)
                     {
                         this.buttonSprite.SetSprite(this.mapButtonAtlas, "spot_3");
                     }
@@ -84,7 +84,7 @@ namespace TimeManagerEngine
                     this.buttonSprite.SetSprite(this.mapButtonAtlas, "spot_2");
                     for (int j = 0; j < this.stars.Length; j++)
                     {
-                        if (j < i.levelStars[this.levelNum - 1])
+                        if (j < player.levelStars[this.levelNum - 1])
                         {
                             this.stars[j].SetActive(true);
                         }
@@ -94,7 +94,7 @@ namespace TimeManagerEngine
                         }
                     }
                     this.flag.SetActive(true);
-                    if (i.levelStars[this.levelNum - 1] < 0)
+                    if (player.levelStars[this.levelNum - 1] < 0)
                     {
                         this.starsGroup.SetActive(false);
                     }

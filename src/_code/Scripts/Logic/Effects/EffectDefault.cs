@@ -16,8 +16,8 @@ namespace TimeManagerEngine
             foreach(ParticleSystem ps in particleSystems)
                 ps.Play();
 
-            foreach (Animation ps in animations)
-                ps.Play();
+            foreach (Animation anim in animations)
+                anim.Play();
 
             StartCoroutine(EI_Playing());
         }
@@ -38,9 +38,9 @@ namespace TimeManagerEngine
                     }
                 }
 
-                foreach (Animation ps in animations)
+                foreach (Animation anim in animations)
                 {
-                    if (ps.isPlaying)
+                    if (anim.isPlaying)
                     {
                         isFinish = false;
                         break;

@@ -48,7 +48,7 @@ namespace TimeManagerEngine
             GUIPanelsParams.confirmTitle = LocalizationManager.GetLocalizedString("pause_txt_header_exit_to_menu");
             GUIPanelsParams.confirmBody = LocalizationManager.GetLocalizedString("pause_dlg_confirm_exit_to_menu");
 
-            GUIPanelsParams.OnConfirmYes = OnMenupConfirmYes_Clicked;
+            GUIPanelsParams.OnConfirmYes = OnMenuConfirmYes_Clicked;
             GUIPanelsParams.OnConfirmNo = OnConfirmNo_Clicked;
 
 			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.ChangeWndTo("ConfirmPanel", true, true, true);
@@ -68,7 +68,7 @@ namespace TimeManagerEngine
             wqLocalSingletonBehaviour<GameGUIManager>.Instance.MoveToMetaMap();
         }
 
-        public void OnMenupConfirmYes_Clicked()
+        public void OnMenuConfirmYes_Clicked()
         {
 			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd(this, true, false);
             wqLocalSingletonBehaviour<GameGUIManager>.Instance.MoveToMainMenu();
