@@ -149,8 +149,7 @@ namespace TimeManagerEngine
 				a.target.currentAction_passive = ActionType.Act_None;
 				if (a.target is BaseMapObject)
 				{
-					var obj = (a.target as BaseMapObject);
-					obj.neededWorkers = 0;
+					(a.target as BaseMapObject).neededWorkers = 0;
 				}
 			}
 		}
@@ -269,12 +268,12 @@ namespace TimeManagerEngine
 			//Если Клэр дошла до цели, то удаляем исследование развалин из очереди.
 			if (worker is Claire)
 			{
-				foreach (var actionQueue in actionsQueue)
+				foreach (var queuedAction in actionsQueue)
 				{
-					if (actionQueue.action == ActionType.Act_Explore_Ruin)
+					if (queuedAction.action == ActionType.Act_Explore_Ruin)
 					{
-						actionsQueue.Remove(actionQueue);
-						Destroy(actionQueue.gui_checkmark);
+						actionsQueue.Remove(queuedAction);
+						Destroy(queuedAction.gui_checkmark);
 						break;
 					}
 				}

@@ -17,7 +17,7 @@ namespace TimeManagerEngine
         [HideInInspector]public int endConditionAmount02;
         [HideInInspector]public int endConditionAmount01;
 
-		Dictionary<int, ResourceType> resoursesIndexes = new Dictionary<int, ResourceType>();
+		Dictionary<int, ResourceType> resourcesIndexes = new Dictionary<int, ResourceType>();
 		Dictionary<int, ObjectType> objectsIndexes = new Dictionary<int, ObjectType>();
 
         public event Action event_tasksCompleted;
@@ -39,13 +39,13 @@ namespace TimeManagerEngine
 
             for(int i = 0; i < maxNumTasks; i++)
             {
-                taskType[i] = 0;
+                taskType[i] = (int)TaskType.NONE;
                 taskAmount[i] = 0;
                 taskHaveAmount[i] = 0;
             }
 
 			objectsIndexes.Clear();
-			resoursesIndexes.Clear();
+			resourcesIndexes.Clear();
 
 			Player.I.event_resourcesAmountChanged -= Handleevent_resourcesAmountChanged;
 			GameLogicManager.I.event_afterObjectCreated -= Handleevent_afterObjectCreated;	
@@ -114,10 +114,10 @@ namespace TimeManagerEngine
 				case TaskType.build_humorist_house02:	objectsIndexes.Add(index, ObjectType.Obj_HumoristHouse02);		break;
 				case TaskType.build_humorist_house03:	objectsIndexes.Add(index, ObjectType.Obj_HumoristHouse03);		break;
 				
-				case TaskType.gather_food:				resoursesIndexes.Add(index, ResourceType.Res_Food);				break;
-				case TaskType.gather_gem:				resoursesIndexes.Add(index, ResourceType.Res_Gem);				break;
-				case TaskType.gather_stone:				resoursesIndexes.Add(index, ResourceType.Res_Stone);			break;
-				case TaskType.gather_wood:				resoursesIndexes.Add(index, ResourceType.Res_Wood);				break;
+				case TaskType.gather_food:				resourcesIndexes.Add(index, ResourceType.Res_Food);				break;
+				case TaskType.gather_gem:				resourcesIndexes.Add(index, ResourceType.Res_Gem);				break;
+				case TaskType.gather_stone:				resourcesIndexes.Add(index, ResourceType.Res_Stone);			break;
+				case TaskType.gather_wood:				resourcesIndexes.Add(index, ResourceType.Res_Wood);				break;
 				
 				case TaskType.build_bridge:				objectsIndexes.Add(index, ObjectType.Obst_Bridge01);			break;
 				case TaskType.remove_pit:				objectsIndexes.Add(index, ObjectType.Obst_Pit01);				break;
@@ -173,7 +173,7 @@ namespace TimeManagerEngine
 				case TaskType.gather_chest:				objectsIndexes.Add(index, ObjectType.Obj_Chest_Artifact);				break;
 				
 				default:
-					if(taskType[index] != 0)
+					if(taskType[index] != (int)TaskType.NONE)
 						Debug.LogError("Case for "+ (TaskType)taskType[index] +" undefined");
 				break;
 			}
@@ -183,9 +183,9 @@ namespace TimeManagerEngine
 		{
 			for(i = 0; i < maxNumTasks; i++)
 			{
-				if(resoursesIndexes.ContainsKey(i))
+				if(resourcesIndexes.ContainsKey(i))
 				{
-					taskHaveAmount[i] = Player.I.ResourcesHave[(int)resoursesIndexes[i]];
+					taskHaveAmount[i] = Player.I.ResourcesHave[(int)resourcesIndexes[i]];
 					if(event_taskChanged != null) event_taskChanged();
 				}
 			}

@@ -489,7 +489,7 @@ namespace TimeManagerEngine
             }
         }
 
-        private void InfoPanel(BaseMapObject obj, string titleLabel, string needlabel, string giveLabel)
+        private void InfoPanel(BaseMapObject obj, string titleLabel, string needLabel, string giveLabel)
         {
             HideInfoPanel();
             SetPosition(obj);
@@ -568,7 +568,7 @@ namespace TimeManagerEngine
             {
                 resGive.AddResources(ObjectsDataManager.I.GetReward(obj.ObjectType, ActionType.Act_Obj_Work));
             }
-            else if (obj as Obstacle != null && (obj as Obstacle).creator != 0)
+            else if (obj as Obstacle != null && (obj as Obstacle).creator != ObjectType.Obj_None)
             {
                 if ((obj as Obstacle).creator == ObjectType.Obj_Altar)
                 {
@@ -600,7 +600,7 @@ namespace TimeManagerEngine
 
             counter = 0;
 
-            for (i = 0; i < 12; i++)
+            for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
             {
                 if (resNeed[i] > 0)
                     counter++;
@@ -609,7 +609,7 @@ namespace TimeManagerEngine
             counter = Mathf.Max(counter, 1);
 
             currShowedPanel = panels[counter - 1];
-            panels[counter - 1].Show(titleLabel, needlabel, giveLabel, resNeed, resGive);
+            panels[counter - 1].Show(titleLabel, needLabel, giveLabel, resNeed, resGive);
         }
 
         private void SetPosition(BaseMapObject obj)
@@ -618,9 +618,9 @@ namespace TimeManagerEngine
             pos += panelOffset;
             pos.z = panelsContainer.transform.position.z;
 
-            float resolution = _camera.NativeResolution.x/_camera.NativeResolution.y;
+            float aspectRatio = _camera.NativeResolution.x/_camera.NativeResolution.y;
 
-            if (resolution > 1.76 && resolution < 1.78) // 16:9
+            if (aspectRatio > 1.76 && aspectRatio < 1.78) // 16:9
             {
                 pos.x = Mathf.Clamp(pos.x, -_camera.NativeResolution.x/2, _camera.NativeResolution.x/2);
                 pos.y = Mathf.Clamp(pos.y, -_camera.NativeResolution.y/2 + 400, _camera.NativeResolution.y/2 - 400);

@@ -4,8 +4,7 @@ public class AnalyticsEvents
     {
         get
         {
-            string _value = "Start Game";
-            return _value;
+            return "Start Game";
         }
     }
 
@@ -13,8 +12,7 @@ public class AnalyticsEvents
     {
         get
         {
-            string _value = "Level - Stars: ";
-            return _value;
+            return "Level - Stars: ";
         }
     }
 
@@ -22,8 +20,7 @@ public class AnalyticsEvents
     {
         get
         {
-            string _value = "Restart Level: ";
-            return _value;
+            return "Restart Level: ";
         }
     }
 
@@ -31,8 +28,7 @@ public class AnalyticsEvents
     {
         get
         {
-            string _value = "Playing On Level: ";
-            return _value;
+            return "Playing On Level: ";
         }
     }
 
@@ -40,8 +36,7 @@ public class AnalyticsEvents
     {
         get
         {
-            string _value = "Zoom Used";
-            return _value;
+            return "Zoom Used";
         }
     }
 
